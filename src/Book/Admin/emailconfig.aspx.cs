@@ -1,0 +1,57 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using DNHelper;
+namespace Book.Admin
+{
+    public partial class Emailconfig : System.Web.UI.Page
+    {
+        public string xmlpath = "~/app_data/email.xml";
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!Page.IsPostBack)
+            {
+                this.cb_issendmail.Checked = (Helper.GetWebconfig("issendmail").ToString() == "1" ? true : false);
+                Read();
+            }
+        }
+        public void Read()
+        {
+            DataSet ds = Helper.Readxml(xmlpath);
+            this.txt_username.Text = ds.Tables[0].Rows[0]["value"].ToString();
+            this.txt_pwd.Text = ds.Tables[0].Rows[1]["value"].ToString();
+            this.txt_smtp.Text = ds.Tables[0].Rows[2]["value"].ToString();
+            this.txt_mail.Text = ds.Tables[0].Rows[3]["value"].ToString();
+            this.txt_friendlyname.Text = ds.Tables[0].Rows[4]["value"].ToString();
+        }
+        protected void Update()
+        {
+            DataSet ds = Helper.Readxml(xmlpath);
+            ds.Tables[0].Rows[0][1] = this.txt_username.Text;
+            ds.Tables[0].Rows[1][1] = this.txt_pwd.Text;
+            ds.Tables[0].Rows[2][1] = this.txt_smtp.Text;
+            ds.Tables[0].Rows[3][1] = this.txt_mail.Text;
+            ds.Tables[0].Rows[4][1] = this.txt_friendlyname.Text;
+            ds.WriteXml(Server.MapPath(xmlpath));
+            Helper.UpdateWebconfig("issendmail", (this.cb_issendmail.Checked ? "1" : "0"));
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            Update();
+            Read();
+            Helper.Result(this, "操作成功");
+        }
+
+        protected void Button2_Click(object sender, EventArgs e)
+        {
+            Helper.Sendmail(this.txt_testemail.Text,"预定测试邮件", "您收到此邮件说明邮件配置正确");
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Purchase.BLL;
+using System.Web.Security;
+
+namespace Book
+{
+    public partial class Login : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            int uid = UsersHelper.Login(txt_username.Text, txt_pwd.Text);
+            if (uid > 0)
+            {
+
+                Response.Redirect(FormsAuthentication.GetRedirectUrl(uid.ToString(), true));
+            }
+            else
+            {
+                Helper.Result(this, "用户名或者密码错误");
+            }
+        }
+
+ 
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Purchase.BLL;
+using DNHelper;
+namespace Helpdesk.Admin
+{
+    public partial class categories1 : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            string catname=this.txt_catname.Text ;
+            string orderid=this.txt_orderid.Text;
+            if (string.IsNullOrEmpty(orderid))
+            {
+                orderid="0";
+            }
+
+            CategoryHelper.InsertCategory(catname, 0, int.Parse(orderid) ,0,"","");
+            this.GridView1.DataBind();
+            Helper.Result(this, "操作成功");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Purchase.Purchase
+{
+    public partial class AuditingList
+    {
+        protected global::System.Web.UI.WebControls.GridView gv_list;
+    }
+}

@@ -1,0 +1,25 @@
+namespace Purchase.Purchase
+{
+    public partial class processPurchase
+    {
+        protected global::System.Web.UI.WebControls.HiddenField hf_uid;
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::System.Web.UI.WebControls.Label lblactivename;
+        protected global::System.Web.UI.WebControls.Label id;
+        protected global::System.Web.UI.WebControls.Label createdate;
+        protected global::System.Web.UI.WebControls.Label txt_appusername;
+        protected global::System.Web.UI.WebControls.Label txt_appdept;
+        protected global::System.Web.UI.WebControls.Label txt_apptel;
+        protected global::System.Web.UI.WebControls.Label txt_appemail;
+        protected global::System.Web.UI.WebControls.CheckBox cb_useritinfo;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_useitinfo;
+        protected global::System.Web.UI.WebControls.Label txt_useritname;
+        protected global::System.Web.UI.WebControls.Label txt_useritdept;
+        protected global::System.Web.UI.HtmlControls.HtmlTableRow tr_useitinfo2;
+        protected global::System.Web.UI.WebControls.Label txt_useridemail;
+        protected global::System.Web.UI.WebControls.Label lbl_type;
+        protected global::System.Web.UI.WebControls.TextBox txt_reason;
+        protected global::System.Web.UI.WebControls.GridView gv_applist;
+        protected global::System.Web.UI.WebControls.Button Button1;
+    }
+}

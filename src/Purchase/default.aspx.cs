@@ -1,0 +1,13 @@
+using System;
+
+namespace Purchase
+{
+    public partial class _Default : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+            Response.Redirect("purchase");
+        }
+    }
+}
