@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using Helper;
 using System.Data.SqlClient;
 
 /// <summary>

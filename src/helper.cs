@@ -1,4 +1,156 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Net.Mail;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Configuration;
+using System.Web.UI;
 using System.Web.UI.WebControls;
+
+/// <summary>
+/// 公共方法: 提示, 缓存, XML 配置, web.config, 邮件
+/// </summary>
+public class Helper
+{
+    public static string GetCon()
+    {
+        return ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString;
+    }
+
+    /// <summary>
+    /// 是否使用 AD 域账号登录 (appSettings isusead = 1)
+    /// </summary>
+    public static bool IsUseAd
+    {
+        get { return GetWebconfig("isusead") == "1"; }
+    }
+
+    private static string Alert(string msg)
+    {
+        return "alert('" + HttpUtility.JavaScriptStringEncode(msg) + "');";
+    }
+
+    public static void Result(Page page, string msg)
+    {
+        page.ClientScript.RegisterStartupScript(page.GetType(), "result", Alert(msg), true);
+    }
+
+    public static void Result(Page page, string msg, string url)
+    {
+        page.ClientScript.RegisterStartupScript(page.GetType(), "result",
+            Alert(msg) + "window.location.href='" + HttpUtility.JavaScriptStringEncode(url) + "';", true);
+    }
+
+    public static void ResultAjax(Page page, string msg)
+    {
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "result", Alert(msg), true);
+    }
+
+    public static void ResultAjax(Page page, string msg, string url)
+    {
+        ScriptManager.RegisterStartupScript(page, page.GetType(), "result",
+            Alert(msg) + "window.location.href='" + HttpUtility.JavaScriptStringEncode(url) + "';", true);
+    }
+
+    public static void ResultRefresh(Page page, string msg)
+    {
+        page.ClientScript.RegisterStartupScript(page.GetType(), "result", Alert(msg) + "window.location.href=window.location.href;", true);
+    }
+
+    /// <summary>
+    /// 缓存 sql 的 DataSet
+    /// </summary>
+    public static object GetCache(string key, string sql)
+    {
+        object o = HttpRuntime.Cache[key];
+        if (o == null)
+        {
+            o = DBHelper.Instance.ExeDataSet(sql);
+            HttpRuntime.Cache.Insert(key, o);
+        }
+        return o;
+    }
+
+    /// <summary>
+    /// 清除以 prefix 开头的缓存
+    /// </summary>
+    public static void Refresh(string prefix)
+    {
+        List<string> keys = new List<string>();
+        foreach (DictionaryEntry entry in HttpRuntime.Cache)
+        {
+            if (entry.Key.ToString().StartsWith(prefix))
+                keys.Add(entry.Key.ToString());
+        }
+        foreach (string key in keys)
+            HttpRuntime.Cache.Remove(key);
+    }
+
+    public static DataSet Readxml(string path)
+    {
+        DataSet ds = new DataSet();
+        ds.ReadXml(HttpContext.Current.Server.MapPath(path));
+        return ds;
+    }
+
+    public static void ReadDataFromXml(ListControl lc, string path)
+    {
+        lc.DataSource = Readxml(path).Tables[0];
+        lc.DataTextField = "name";
+        lc.DataValueField = "value";
+        lc.DataBind();
+    }
+
+    public static DataTable ReadConfigXml(string path)
+    {
+        return Readxml(path).Tables[0];
+    }
+
+    /// <summary>
+    /// name/value 配置表中 key 的值
+    /// </summary>
+    public static object ReadConfigValue(DataTable dt, string key)
+    {
+        foreach (DataRow dr in dt.Rows)
+        {
+            if (dr["name"].ToString() == key)
+                return dr["value"];
+        }
+        return "";
+    }
+
+    public static string GetWebconfig(string key)
+    {
+        return WebConfigurationManager.AppSettings[key] ?? "";
+    }
+
+    public static void UpdateWebconfig(string key, string value)
+    {
+        Configuration config = WebConfigurationManager.OpenWebConfiguration("~");
+        config.AppSettings.Settings[key].Value = value;
+        config.Save(ConfigurationSaveMode.Modified);
+    }
+
+    /// <summary>
+    /// 按 ~/app_data/email.xml (用户名, 密码, SMTP 服务器[:端口], 发件地址, 发件人) 发送 HTML 邮件
+    /// </summary>
+    public static void Sendmail(string to, string subject, string body)
+    {
+        DataTable dt = Readxml("~/app_data/email.xml").Tables[0];
+        string[] smtp = dt.Rows[2]["value"].ToString().Split(':');
+        MailMessage mail = new MailMessage(new MailAddress(dt.Rows[3]["value"].ToString(), dt.Rows[4]["value"].ToString()), new MailAddress(to));
+        mail.Subject = subject;
+        mail.Body = body;
+        mail.IsBodyHtml = true;
+        SmtpClient client = new SmtpClient(smtp[0], smtp.Length > 1 ? int.Parse(smtp[1]) : 25);
+        if (dt.Rows[0]["value"].ToString() != "")
+            client.Credentials = new System.Net.NetworkCredential(dt.Rows[0]["value"].ToString(), dt.Rows[1]["value"].ToString());
+        client.Send(mail);
+    }
+}
 
 public static class LogText
 {

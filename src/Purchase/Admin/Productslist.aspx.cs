@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Purchase.BLL;
-using DNHelper;
 namespace Purchase.Admin
 {
     public partial class productslist : System.Web.UI.Page

@@ -120,7 +120,7 @@ namespace Purchase.Admin
                 Session["catid"] = ddl_types.SelectedItem.Value;
 
                 ProductHelper.UpdateProducts(int.Parse(ddl_types.SelectedItem.Value), txt_productname.Text, txt_code.Text, txt_piece.Text, txt_price.Text, int.Parse(txt_orderid.Text), txt_spec.Text, txt_note.Text,int.Parse(txt_storein.Text),proid);
-                Helper.Helper.Result(this, "操作成功", "productslist.aspx");
+                Helper.Result(this, "操作成功", "productslist.aspx");
             }
             else
             {
@@ -128,7 +128,7 @@ namespace Purchase.Admin
 
                 ProductHelper.AddProducts(int.Parse(ddl_types.SelectedItem.Value), txt_productname.Text, txt_code.Text, txt_piece.Text, txt_price.Text, int.Parse(txt_orderid.Text), txt_spec.Text, int.Parse(txt_storein.Text), txt_note.Text);
                
-                Helper.Helper.Result(this, "操作成功", "productsmgr.aspx");
+                Helper.Result(this, "操作成功", "productsmgr.aspx");
             }
         }
 

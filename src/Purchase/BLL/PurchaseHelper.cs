@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Net;
 using System.IO;
-using Helper;
 using System.Data.SqlClient;
 
 namespace Purchase.BLL
@@ -25,17 +24,17 @@ namespace Purchase.BLL
         public static System.IO.Stream GetResponseStream(string url)
         {
             System.IO.Stream r = null;
-            DataTable dt_proxy = Helper.Helper.ReadConfigXml("~/app_data/proxy.xml");
+            DataTable dt_proxy = Helper.ReadConfigXml("~/app_data/proxy.xml");
             // Only the exact text "1" turns the proxy on. Any other value, such as "true" or " 1",
             // means a direct request.
-            bool isuseproxy = (Helper.Helper.ReadConfigValue(dt_proxy, "isuseproxy").ToString() == "1" ? true : false);
+            bool isuseproxy = (Helper.ReadConfigValue(dt_proxy, "isuseproxy").ToString() == "1" ? true : false);
 
-            string proxyip = Helper.Helper.ReadConfigValue(dt_proxy, "ip").ToString();
+            string proxyip = Helper.ReadConfigValue(dt_proxy, "ip").ToString();
             // The port is parsed before isuseproxy is checked. An empty or non-numeric port value
             // therefore throws FormatException even when the proxy is switched off.
-            int proxyport = int.Parse(Helper.Helper.ReadConfigValue(dt_proxy, "port").ToString());
-            string proxyusername = Helper.Helper.ReadConfigValue(dt_proxy, "proxyusername").ToString();
-            string proxypassword = Helper.Helper.ReadConfigValue(dt_proxy, "proxypassword").ToString();
+            int proxyport = int.Parse(Helper.ReadConfigValue(dt_proxy, "port").ToString());
+            string proxyusername = Helper.ReadConfigValue(dt_proxy, "proxyusername").ToString();
+            string proxypassword = Helper.ReadConfigValue(dt_proxy, "proxypassword").ToString();
 
             if (isuseproxy) //使用代理
             {
@@ -241,7 +240,7 @@ where  auditstatus=0 and  process<>'2' and process<>'4'
         public static DataSet GetAuditUser(int uid)
         {
             object userdept = " ";
-            userdept = Helper.DBHelper.Instance.ExeScalar(" select department from users_users where uid="+uid );
+            userdept = DBHelper.Instance.ExeScalar(" select department from users_users where uid="+uid );
             // A user with no department is compared as "". Table 0 then lists only users whose
             // department is also "", and table 2 lists everyone else.
             if (userdept == null || userdept == DBNull.Value)

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using DNHelper;
 
 namespace Purchase.Purchase
 {

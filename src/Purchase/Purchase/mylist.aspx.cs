@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Purchase.BLL;
-using DNHelper;
 namespace Purchase.Purchase
 {
     public partial class mylist : System.Web.UI.Page
