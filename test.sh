@@ -3,4 +3,5 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build src/Purchase.csproj
+dotnet build src/WPFExcelReport/WPFExcelReport.csproj
 dotnet test tests/Purchase.Tests.csproj
