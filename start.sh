@@ -8,6 +8,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 stack_build
 trap stack_stop EXIT
+trap "exit 130" INT TERM
 stack_start "$PWD/web" 8080 14330 25 "$PWD/web/App_Data/purchase.db"
 echo "site: http://127.0.0.1:8080/  (mail sent by the site lands in $STACK_TMP/mail)"
 echo "sign in as the administrator: user admin, password admin"

@@ -7,6 +7,7 @@ export MONO_IOMAP=all
 stack_build
 RUN=$(mktemp -d /tmp/purchase-dev.XXXXXX)
 trap 'stack_stop; rm -rf "$RUN"' EXIT
+trap 'exit 130' INT TERM
 SQLPORT=$(site_free_port); SMTPPORT=$(site_free_port); PORT=$(site_free_port)
 mkdir "$RUN/site"; stack_copy_site "$RUN/site" "$SQLPORT" "$SMTPPORT"
 stack_start "$RUN/site" "$PORT" "$SQLPORT" "$SMTPPORT" "$RUN/purchase.db"

@@ -21,11 +21,11 @@ site_free_port() {  # let the kernel choose an unused port
   /usr/bin/python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1",0)); print(s.getsockname()[1])'
 }
 
-site_wait_port() {  # site_wait_port PORT SECONDS
+site_wait_port() {  # site_wait_port PORT SECONDS: wait until something listens on 127.0.0.1:PORT
   local i
-  for ((i = 0; i < $2 * 10; i++)); do
+  for ((i = 0; i <= $2 * 10; i++)); do
     (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
-    sleep 0.1
+    [ "$2" -gt 0 ] && sleep 0.1
   done
   return 1
 }
@@ -87,8 +87,15 @@ http {
 CONF
   nginx -p "$SITE_TMP" -e "$SITE_TMP/error.log" -c "$SITE_TMP/nginx.conf" &
   SITE_NGINX_PID=$!
-  site_wait_port "$fcgi" 30 && site_wait_port "$port" 10 || {
-    echo "site: failed to start, logs in $SITE_TMP" >&2; cat "$SITE_TMP"/*.log >&2; return 1; }
+  # ready when mono listens and nginx has written its pid (i.e. bound its port); fail if either died
+  local i
+  for ((i = 0; i < 300; i++)); do
+    kill -0 "$SITE_MONO_PID" 2>/dev/null && kill -0 "$SITE_NGINX_PID" 2>/dev/null || break
+    [ -s "$SITE_TMP/nginx.pid" ] && site_wait_port "$fcgi" 0 && site_wait_port "$port" 0 && return 0
+    sleep 0.1
+  done
+  echo "site: failed to start on port $port" >&2; cat "$SITE_TMP/mono.log" "$SITE_TMP/error.log" >&2
+  site_stop; return 1
 }
 
 site_stop() {
@@ -106,7 +113,7 @@ if [ "${BASH_SOURCE[0]}" = "$0" ]; then
     port) site_free_port ;;
     serve) site_start "$2" "${3:-8080}" || exit 1
            trap 'site_stop; exit 0' INT TERM; trap site_stop EXIT
-           echo "site: http://127.0.0.1:${3:-8080}/ (Ctrl-C stops)"; wait ;;
+           echo "site: http://127.0.0.1:${3:-8080}/ (Ctrl-C stops)"; wait -n ;;  # until one of them ends
     *) echo "usage: $0 deps | port | serve DIR [PORT]" >&2; exit 2 ;;
   esac
 fi
