@@ -19,11 +19,11 @@ stack_start() {
   dotnet "$STACK_ROOT/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll" --port "$sqlport" --db "$db" \
     --init "$site/App_Data/purchase.sql" >"$STACK_TMP/sql.log" 2>&1 &
   STACK_SQL_PID=$!
-  mkdir -p "$STACK_TMP/mail"
   /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtpport" -c aiosmtpd.handlers.Mailbox "$STACK_TMP/mail" \
     >"$STACK_TMP/smtp.log" 2>&1 &
   STACK_SMTP_PID=$!
   site_wait_port "$sqlport" 60 || { echo "sql stand-in failed:" >&2; cat "$STACK_TMP/sql.log" >&2; return 1; }
+  site_wait_port "$smtpport" 20 || { echo "smtp sink failed:" >&2; cat "$STACK_TMP/smtp.log" >&2; return 1; }
   site_start "$site" "$port"
 }
 
