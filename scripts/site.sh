@@ -101,7 +101,7 @@ CONF
 site_stop() {
   [ -n "$SITE_NGINX_PID" ] && kill "$SITE_NGINX_PID" 2>/dev/null
   [ -n "$SITE_MONO_PID" ] && kill "$SITE_MONO_PID" 2>/dev/null
-  wait $SITE_NGINX_PID $SITE_MONO_PID 2>/dev/null
+  wait $SITE_NGINX_PID $SITE_MONO_PID 2>/dev/null || true
   [ -n "$SITE_TMP" ] && rm -rf "$SITE_TMP"
   SITE_NGINX_PID= SITE_MONO_PID= SITE_TMP=
 }

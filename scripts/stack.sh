@@ -31,7 +31,7 @@ stack_stop() {
   site_stop
   [ -n "$STACK_SQL_PID" ] && kill "$STACK_SQL_PID" 2>/dev/null
   [ -n "$STACK_SMTP_PID" ] && kill "$STACK_SMTP_PID" 2>/dev/null
-  wait $STACK_SQL_PID $STACK_SMTP_PID 2>/dev/null
+  wait $STACK_SQL_PID $STACK_SMTP_PID 2>/dev/null || true
   STACK_SQL_PID= STACK_SMTP_PID=
 }
 

@@ -47,6 +47,7 @@ namespace SqlServerStandIn
                 DefineFunction(TSql.Lex(src), false);
         }
 
+        public void Close() => db.Close();
         void Sql(string sql) { using var c = db.CreateCommand(); c.CommandText = sql; c.ExecuteNonQuery(); }
         List<object[]> Query(string sql)
         {
@@ -82,6 +83,8 @@ namespace SqlServerStandIn
             if ((x = Regex.Match(m, "^near \"(.*)\": syntax error$")).Success) return new SqlError(102, $"Incorrect syntax near '{x.Groups[1].Value}'.");
             if ((x = Regex.Match(m, "^NOT NULL constraint failed: (.*)\\.(.*)$")).Success)
                 return new SqlError(515, $"Cannot insert the value NULL into column '{x.Groups[2].Value}', table '{x.Groups[1].Value}'; column does not allow nulls. INSERT fails.");
+            if ((x = Regex.Match(m, "^no such function: (.*)$")).Success) return new SqlError(195, $"'{x.Groups[1].Value}' is not a recognized built-in function name.");
+            if (m == "incomplete input") return new SqlError(102, "Incorrect syntax near the end of the batch.");
             if (m.StartsWith("UNIQUE constraint failed")) return new SqlError(2627, "Violation of PRIMARY KEY or UNIQUE constraint. " + m);
             return new SqlError(50000, m);
         }
@@ -104,20 +107,20 @@ namespace SqlServerStandIn
                 case "DECLARE":
                     while (!rw.AtEnd)
                     {
-                        if (rw.Cur.Op(",")) { rw.Next(); continue; }
-                        string name = rw.Next().S; if (rw.Cur != null && rw.Cur.Is("AS")) rw.Next();
+                        if (rw.Peek(",")) { rw.Next(); continue; }
+                        string name = rw.Next().S; if (rw.Peek("AS")) rw.Next();
                         var v = new Var { Type = rw.TypeName() };
-                        if (rw.Cur != null && rw.Cur.Op("=")) { rw.Next(); v.Val = Conv(v.Type, Scalar("SELECT " + rw.Expr()), null); }
+                        if (rw.Peek("=")) { rw.Assign(); v.Val = Conv(v.Type, Scalar("SELECT " + rw.Expr()), null); }
                         cur.Vars[name] = v;
                     }
                     return;
                 case "SET":
                     if (rw.Cur != null && rw.Cur.K == K.Var)
                     {
-                        string name = rw.Next().S; rw.Expect("=");
+                        string name = rw.Next().S; rw.Assign();
                         SetVar(name, Scalar("SELECT " + rw.Seq()));
                     }
-                    else if (rw.Cur != null && rw.Cur.Is("NOCOUNT")) sess.NoCount = t.Last().Is("ON");
+                    else if (rw.Peek("NOCOUNT")) sess.NoCount = t.Last().Is("ON");
                     return;
                 case "SELECT":
                     {
@@ -152,15 +155,15 @@ namespace SqlServerStandIn
         void SetVar(string name, object val)
         {
             if (!cur.Vars.TryGetValue(name, out var v)) throw new SqlError(137, $"Must declare the scalar variable \"@{name}\".");
-            v.Val = Conv(v.Type, val, null);
+            v.Val = v.Type == null ? val : Conv(v.Type, val, null);
         }
 
         // INSERT/UPDATE/DELETE; values going into non-text columns are converted as SQL Server converts them.
         string Dml(Rewriter rw, string kind, out string table)
         {
             rw.Next();
-            if (kind == "DELETE" && rw.Cur != null && rw.Cur.Is("FROM")) rw.Next();
-            if (kind == "INSERT" && rw.Cur != null && rw.Cur.Is("INTO")) rw.Next();
+            if (kind == "DELETE" && rw.Peek("FROM")) rw.Next();
+            if (kind == "INSERT" && rw.Peek("INTO")) rw.Next();
             table = rw.Path().Last().S;
             var cols = Cols(table);
             if (cols.Count == 0) throw new SqlError(208, $"Invalid object name '{table}'.");
@@ -171,14 +174,14 @@ namespace SqlServerStandIn
                 rw.Expect("SET"); sb.Append("UPDATE " + TSql.Q(table) + " SET ");
                 while (true)
                 {
-                    string c = rw.Path().Last().S; rw.Expect("=");
+                    string c = rw.Path().Last().S; rw.Assign();
                     sb.Append(TSql.Q(c)).Append('=').Append(Wrap(cols, c, rw.Seq(y => y.Op(",") || y.IsAny("FROM", "WHERE"))));
-                    if (rw.Cur != null && rw.Cur.Op(",")) { rw.Next(); sb.Append(", "); } else break;
+                    if (rw.Peek(",")) { rw.Next(); sb.Append(", "); } else break;
                 }
                 return sb.Append(' ').Append(rw.Seq()).ToString();
             }
             List<string> names;
-            if (rw.Cur != null && rw.Cur.Op("("))
+            if (rw.Peek("("))
             {
                 rw.Next(); names = new List<string>();
                 while (!rw.Cur.Op(")")) { var x = rw.Next(); if (!x.Op(",")) names.Add(x.S); }
@@ -186,21 +189,21 @@ namespace SqlServerStandIn
             }
             else names = cols.Where(c => !c.identity).Select(c => c.name).ToList();
             sb.Append("INSERT INTO " + TSql.Q(table) + " (" + string.Join(",", names.Select(TSql.Q)) + ") ");
-            if (rw.Cur != null && rw.Cur.Is("VALUES"))
+            if (rw.Peek("VALUES"))
             {
                 rw.Next(); sb.Append("VALUES ");
                 while (true)
                 {
                     rw.Expect("("); var vals = new List<string>();
-                    while (true) { vals.Add(Wrap(cols, names.Count > vals.Count ? names[vals.Count] : "", rw.Seq(y => y.Op(",")))); if (rw.Cur.Op(",")) rw.Next(); else break; }
+                    while (true) { vals.Add(Wrap(cols, names.Count > vals.Count ? names[vals.Count] : "", rw.Seq(y => y.Op(",")))); if (rw.Peek(",")) rw.Next(); else break; }
                     rw.Expect(")");
                     if (vals.Count != names.Count) throw new SqlError(109, "There are " + (vals.Count < names.Count ? "more" : "fewer") + " columns in the INSERT statement than values specified in the VALUES clause. The number of values in the VALUES clause must match the number of columns specified in the INSERT statement.");
                     sb.Append('(').Append(string.Join(",", vals)).Append(')');
-                    if (rw.Cur != null && rw.Cur.Op(",")) { rw.Next(); sb.Append(','); } else break;
+                    if (rw.Peek(",")) { rw.Next(); sb.Append(','); } else break;
                 }
                 return sb.ToString();
             }
-            if (rw.Cur != null && rw.Cur.Is("DEFAULT")) { rw.Next(); rw.Next(); return "INSERT INTO " + TSql.Q(table) + " DEFAULT VALUES"; }
+            if (rw.Peek("DEFAULT")) { rw.Next(); rw.Next(); return "INSERT INTO " + TSql.Q(table) + " DEFAULT VALUES"; }
             return sb.Append(rw.SelectStmt()).ToString();
         }
 
@@ -226,46 +229,33 @@ namespace SqlServerStandIn
         void Create(List<Tok> t)
         {
             var rw = new Rewriter(t, 1);
-            if (rw.Cur.Is("VIEW")) { rw.Next(); string name = rw.Path().Last().S; rw.Expect("AS"); Sql("CREATE VIEW " + TSql.Q(name) + " AS " + rw.SelectStmt()); return; }
+            if (rw.Peek("VIEW")) { rw.Next(); string name = rw.Path().Last().S; rw.Expect("AS"); Sql("CREATE VIEW " + TSql.Q(name) + " AS " + rw.SelectStmt()); return; }
             if (!rw.Cur.Is("TABLE")) { Sql("CREATE " + new Rewriter(t.Where(x => !x.IsAny("CLUSTERED", "NONCLUSTERED")).ToList(), 1).Seq()); return; }
             rw.Next(); string table = rw.Path().Last().S; rw.Expect("(");
-            var defs = new List<string>(); string identity = null;
+            var defs = new List<string>();
             while (!rw.Cur.Op(")"))
             {
-                if (rw.Cur.Op(",")) { rw.Next(); continue; }
-                if (rw.Cur.IsAny("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN", "CHECK", "INDEX"))
+                if (rw.Peek(",")) { rw.Next(); continue; }
+                if (rw.Cur.IsAny("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN", "CHECK", "INDEX")) // table constraints are not kept
                 {
-                    if (rw.Cur.Is("CONSTRAINT")) { rw.Next(); rw.Next(); }
-                    var c = new StringBuilder();
-                    while (!rw.Cur.Op(",") && !rw.Cur.Op(")"))
-                    {
-                        var x = rw.Next();
-                        if (x.Op("(")) { var inner = new List<string>(); while (!rw.Cur.Op(")")) { var y = rw.Next(); if (!y.Op(",") && !y.IsAny("ASC", "DESC")) inner.Add(y.S); } rw.Next(); c.Append("(" + string.Join(",", inner.Select(TSql.Q)) + ") "); if (identity != null && inner.Count == 1 && inner[0].Equals(identity, StringComparison.OrdinalIgnoreCase)) c.Clear(); }
-                        else if (!x.IsAny("CLUSTERED", "NONCLUSTERED")) c.Append(x.S.ToUpperInvariant() + " ");
-                    }
-                    if (c.Length > 0 && !c.ToString().StartsWith("CHECK")) defs.Add(c.ToString());
+                    for (int depth = 0; depth > 0 || !(rw.Peek(",") || rw.Peek(")"));) { var x = rw.Next(); depth += x.Op("(") ? 1 : x.Op(")") ? -1 : 0; }
                     continue;
                 }
-                string col = rw.Next().S, type = rw.TypeName(), ttype = type;
+                string col = rw.Next().S, type = rw.TypeName();
                 var d = new StringBuilder(); bool ident = false, pk = false;
                 while (!rw.Cur.Op(",") && !rw.Cur.Op(")"))
                 {
                     var x = rw.Next();
-                    if (x.Is("IDENTITY")) { ident = true; if (rw.Cur.Op("(")) { while (!rw.Next().Op(")")) { } } }
+                    if (x.Is("IDENTITY")) ident = true;
                     else if (x.Is("PRIMARY")) { rw.Expect("KEY"); pk = true; }
-                    else if (x.IsAny("CLUSTERED", "NONCLUSTERED")) { }
-                    else if (x.Is("CONSTRAINT")) rw.Next();
-                    else if (x.Is("COLLATE")) rw.Next();
                     else if (x.Is("DEFAULT")) d.Append(" DEFAULT (" + rw.Expr().Replace("tadd(", "(") + ")");
                     else if (x.Is("NOT")) { rw.Expect("NULL"); d.Append(" NOT NULL"); }
-                    else if (x.Is("NULL")) { }
                     else if (x.Is("UNIQUE")) d.Append(" UNIQUE");
-                    else if (x.Is("REFERENCES")) { rw.Path(); if (rw.Cur.Op("(")) { while (!rw.Next().Op(")")) { } } }
-                    else if (x.Is("CHECK")) { rw.Next(); int depth = 1; while (depth > 0) { var y = rw.Next(); if (y.Op("(")) depth++; else if (y.Op(")")) depth--; } }
-                    else throw new SqlError(102, "Incorrect syntax near '" + x.S + "'.");
+                    else if (x.Op("(")) for (int depth = 1; depth > 0;) { var y = rw.Next(); depth += y.Op("(") ? 1 : y.Op(")") ? -1 : 0; }
+                    // NULL, CLUSTERED, COLLATE, CONSTRAINT and REFERENCES names, CHECK: not kept
                 }
-                if (ident) { identity = col; defs.Insert(0, TSql.Q(col) + " INTEGER PRIMARY KEY AUTOINCREMENT"); continue; }
-                defs.Add(TSql.Q(col) + " " + ttype + (pk ? " PRIMARY KEY" : "") + d + (Kind(type) == Ty.Text ? " COLLATE NOCASE" : ""));
+                if (ident) { defs.Insert(0, TSql.Q(col) + " INTEGER PRIMARY KEY AUTOINCREMENT"); continue; }
+                defs.Add(TSql.Q(col) + " " + type + (pk ? " PRIMARY KEY" : "") + d + (Kind(type) == Ty.Text ? " COLLATE NOCASE" : ""));
             }
             Sql("CREATE TABLE " + TSql.Q(table) + " (" + string.Join(", ", defs) + ")");
         }
@@ -279,7 +269,7 @@ namespace SqlServerStandIn
             var rw = new Rewriter(t, 2); var f = new UserFn { Name = rw.Path().Last().S.ToLowerInvariant() };
             if (!t[1].Is("FUNCTION")) throw new SqlError(50000, "Only scalar functions are supported by this stand-in.");
             rw.Expect("(");
-            while (!rw.Cur.Op(")")) { if (rw.Cur.Op(",")) { rw.Next(); continue; } string n = rw.Next().S; if (rw.Cur.Is("AS")) rw.Next(); f.Params.Add((n, rw.TypeName())); }
+            while (!rw.Cur.Op(")")) { if (rw.Peek(",")) { rw.Next(); continue; } string n = rw.Next().S; if (rw.Peek("AS")) rw.Next(); f.Params.Add((n, rw.TypeName())); }
             rw.Next(); rw.Expect("RETURNS"); f.Returns = rw.TypeName();
             while (!rw.Cur.Is("BEGIN")) rw.Next();
             f.Body = TSql.Parse(t.Skip(rw.Pos).ToList())[0];
@@ -324,7 +314,7 @@ namespace SqlServerStandIn
                 else if (vals.Count == 0) ty = decl[i] == "" ? Ty.Text : k;
                 else if (vals.All(v => v is long)) ty = k == Ty.Float ? Ty.Float : vals.All(v => (long)v >= int.MinValue && (long)v <= int.MaxValue) && k != Ty.BigInt ? Ty.Int : Ty.BigInt;
                 else if (vals.All(v => v is long || v is double)) ty = Ty.Float;
-                else if (k != Ty.Text && vals.All(v => v is string s && CanonRx.IsMatch(s))) ty = Ty.Date;
+                else if ((decl[i] == "" || k != Ty.Text) && vals.All(v => v is string s && CanonRx.IsMatch(s))) ty = Ty.Date;
                 else ty = Ty.Text;
                 rs.Types[i] = ty;
                 foreach (var row in rs.Rows) row[i] = Out(ty, row[i]);
@@ -404,6 +394,9 @@ namespace SqlServerStandIn
             return Number(Str(v), integer, type);
         }
 
+        static readonly Dictionary<int, string> Styles = new Dictionary<int, string>
+        { {20, "yyyy-MM-dd HH:mm:ss"}, {120, "yyyy-MM-dd HH:mm:ss"}, {23, "yyyy-MM-dd"}, {101, "MM/dd/yyyy"}, {108, "HH:mm:ss"}, {111, "yyyy/MM/dd"}, {112, "yyyyMMdd"} };
+
         // CAST/CONVERT, and every value stored into a typed column or variable.
         static object Conv(string type, object v, object style)
         {
@@ -420,24 +413,8 @@ namespace SqlServerStandIn
                     return f;
                 case Ty.Date: var dt = (DateTime)ToDate(v); return TSql.Canon(b == "date" ? dt.Date : dt);
             }
-            string r;
-            if (v is string s && CanonRx.IsMatch(s) && style != null)
-            {
-                var d = (DateTime)ToDate(s);
-                switch (Convert.ToInt32(Norm(style)))
-                {
-                    case 20: case 120: r = d.ToString("yyyy-MM-dd HH:mm:ss", Inv); break;
-                    case 23: r = d.ToString("yyyy-MM-dd", Inv); break;
-                    case 101: r = d.ToString("MM/dd/yyyy", Inv); break;
-                    case 102: r = d.ToString("yyyy.MM.dd", Inv); break;
-                    case 103: r = d.ToString("dd/MM/yyyy", Inv); break;
-                    case 108: r = d.ToString("HH:mm:ss", Inv); break;
-                    case 111: r = d.ToString("yyyy/MM/dd", Inv); break;
-                    case 112: r = d.ToString("yyyyMMdd", Inv); break;
-                    default: r = s; break;
-                }
-            }
-            else r = Str(v);
+            string r = v is string s && CanonRx.IsMatch(s) && style != null && Styles.TryGetValue(Convert.ToInt32(Norm(style)), out var fmt)
+                ? ((DateTime)ToDate(s)).ToString(fmt, Inv) : Str(v);
             var len = Regex.Match(type, @"\((\d+)\)");
             int n = len.Success ? int.Parse(len.Groups[1].Value) : type.Contains("(") ? int.MaxValue : 30;
             return r.Length > n ? r.Substring(0, n) : r;
@@ -445,8 +422,8 @@ namespace SqlServerStandIn
 
         static int Part(string p) => p switch
         {
-            "year" or "yy" or "yyyy" => 0, "month" or "mm" or "m" => 1, "day" or "dd" or "d" or "dayofyear" or "dy" or "y" => 2,
-            "hour" or "hh" => 3, "minute" or "mi" or "n" => 4, "second" or "ss" or "s" => 5, "week" or "wk" or "ww" => 6,
+            "year" or "yy" or "yyyy" => 0, "month" or "mm" or "m" => 1, "day" or "dd" or "d" => 2,
+            "hour" or "hh" => 3, "minute" or "mi" or "n" => 4, "second" or "ss" or "s" => 5,
             _ => throw new SqlError(155, $"'{p}' is not a recognized datediff option.")
         };
 
@@ -461,40 +438,17 @@ namespace SqlServerStandIn
             F("tadd", a => Add(a[0], a[1], 1));
             F("tsub", a => Add(a[0], a[1], -1));
             F("tlen", a => a[0] == null ? null : (object)(long)Str(a[0]).TrimEnd(' ').Length);
-            F("tleft", a => a[0] == null || a[1] == null ? null : new string(Str(a[0]).Take((int)(long)Number(a[1], true, "int")).ToArray()));
-            F("tright", a => { if (a[0] == null || a[1] == null) return null; var s = Str(a[0]); int n = Math.Min(s.Length, (int)(long)Number(a[1], true, "int")); return s.Substring(s.Length - n); });
-            F("tcharindex", a => a[0] == null || a[1] == null ? null : (object)(long)(Str(a[1]).IndexOf(Str(a[0]), a.Length > 2 ? Math.Max(0, (int)(long)Number(a[2], true, "int") - 1) : 0, StringComparison.OrdinalIgnoreCase) + 1));
-            F("tnewid", a => Guid.NewGuid().ToString().ToUpperInvariant());
-            F("tyear", a => a[0] == null ? null : (object)(long)((DateTime)ToDate(a[0])).Year);
-            F("tmonth", a => a[0] == null ? null : (object)(long)((DateTime)ToDate(a[0])).Month);
-            F("tday", a => a[0] == null ? null : (object)(long)((DateTime)ToDate(a[0])).Day);
-            F("tisdate", a => a[0] is string s && TSql.TryDate(s, out _) ? 1L : 0L);
-            F("tisnumeric", a => a[0] is long || a[0] is double || (a[0] is string s && double.TryParse(s, NumberStyles.Float, Inv, out _)) ? 1L : 0L);
-            F("treplicate", a => a[0] == null || a[1] == null ? null : string.Concat(Enumerable.Repeat(Str(a[0]), (int)(long)Number(a[1], true, "int"))));
-            F("tspace", a => a[0] == null ? null : new string(' ', (int)(long)Number(a[0], true, "int")));
-            F("tceiling", a => a[0] == null ? null : a[0] is long ? a[0] : Math.Ceiling((double)Number(a[0], false, "float")));
-            F("tfloor", a => a[0] == null ? null : a[0] is long ? a[0] : Math.Floor((double)Number(a[0], false, "float")));
-            F("tdatepart", a =>
-            {
-                if (a[1] == null) return null; var d = (DateTime)ToDate(a[1]);
-                return (long)(Part((string)a[0]) switch { 0 => d.Year, 1 => d.Month, 2 => d.Day, 3 => d.Hour, 4 => d.Minute, 5 => d.Second, _ => CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d, CalendarWeekRule.FirstDay, DayOfWeek.Sunday) });
-            });
             F("tdateadd", a =>
             {
                 if (a[1] == null || a[2] == null) return null; var d = (DateTime)ToDate(a[2]); int n = (int)(long)Number(a[1], true, "int");
-                return TSql.Canon(Part((string)a[0]) switch { 0 => d.AddYears(n), 1 => d.AddMonths(n), 2 => d.AddDays(n), 3 => d.AddHours(n), 4 => d.AddMinutes(n), 5 => d.AddSeconds(n), _ => d.AddDays(7 * n) });
+                return TSql.Canon(Part((string)a[0]) switch { 0 => d.AddYears(n), 1 => d.AddMonths(n), 2 => d.AddDays(n), 3 => d.AddHours(n), 4 => d.AddMinutes(n), _ => d.AddSeconds(n) });
             });
             F("tdatediff", a =>
             {
                 if (a[1] == null || a[2] == null) return null; var x = (DateTime)ToDate(a[1]); var y = (DateTime)ToDate(a[2]);
-                return Part((string)a[0]) switch
-                {
-                    0 => (long)(y.Year - x.Year), 1 => (long)((y.Year - x.Year) * 12 + y.Month - x.Month), 2 => (long)(y.Date - x.Date).TotalDays,
-                    3 => (long)Math.Floor((y - x.Date).TotalHours) - (long)Math.Floor((x - x.Date).TotalHours),
-                    4 => (long)Math.Floor((y - x.Date).TotalMinutes) - (long)Math.Floor((x - x.Date).TotalMinutes),
-                    5 => (long)Math.Floor((y - x.Date).TotalSeconds) - (long)Math.Floor((x - x.Date).TotalSeconds),
-                    _ => (long)((y.Date.AddDays(-(int)y.DayOfWeek) - x.Date.AddDays(-(int)x.DayOfWeek)).TotalDays / 7)
-                };
+                int part = Part((string)a[0]);
+                return part == 0 ? y.Year - x.Year : part == 1 ? (y.Year - x.Year) * 12 + y.Month - x.Month : part == 2 ? (y.Date - x.Date).Days
+                    : (long)Math.Floor((y - x).TotalSeconds / (part == 3 ? 3600 : part == 4 ? 60 : 1));
             });
         }
 

@@ -32,7 +32,7 @@ namespace SqlServerStandIn
                 {
                     if (batch.Trim() == "") continue;
                     try { eng.Run(batch, new Session(), null, new Silent()); }
-                    catch (SqlError e) { Console.Error.WriteLine($"{init}: error {e.Number}: {e.Message}"); return 1; }
+                    catch (SqlError e) { Console.Error.WriteLine($"{init}: error {e.Number}: {e.Message}"); eng.Close(); File.Delete(db); return 1; }
                 }
             }
             var listener = new TcpListener(IPAddress.Loopback, port);

@@ -137,7 +137,7 @@ namespace SqlServerStandIn
                         var prev = r.Count > 0 ? r[r.Count - 1] : null;
                         bool cont = false;
                         if (x.Is("SELECT")) cont = (prev != null && prev.IsAny("UNION", "ALL", "EXCEPT", "INTERSECT"))
-                                || (first == "INSERT" && !seenValues) || (first == "CREATE" && !seenSelect);
+                                || (first == "INSERT" && !seenValues) || (first == "CREATE" && r.Count > 1 && r[1].Is("VIEW") && !seenSelect);
                         if (x.Is("SET")) cont = first == "UPDATE" && !seenSet;
                         if (x.Is("DELETE") || x.Is("UPDATE")) cont = prev != null && prev.Is("ON");
                         if (!cont) break;
@@ -163,7 +163,7 @@ namespace SqlServerStandIn
 
         static readonly string[] DateFormats = { "yyyy-MM-dd HH:mm:ss.fff", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.fff",
             "yyyy/M/d H:mm:ss", "yyyy/M/d H:mm", "yyyy/M/d", "yyyy-M-d H:mm:ss", "yyyy-M-d H:mm", "yyyy-M-d", "yyyy.M.d",
-            "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm tt", "M/d/yyyy H:mm:ss", "M/d/yyyy H:mm", "M/d/yyyy", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss.FFFFFFF",
+            "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm tt", "M/d/yyyy H:mm:ss", "M/d/yyyy H:mm", "M/d/yyyy", "yyyy-MM-dd HH:mm:ss.FFFFFFF",
             "yyyy/M/d tt h:mm:ss", "d.M.yyyy H:mm:ss", "d.M.yyyy" };
 
         // Any common written form of a date/time -> the one sortable text form the stand-in stores.
@@ -189,14 +189,15 @@ namespace SqlServerStandIn
         public Tok Cur => p < end ? t[p] : null;
         Tok At(int i) => i >= 0 && i < end ? t[i] : null;
         public Tok Next() => t[p++];
+        public bool Peek(string w) => Cur != null && (Cur.Is(w) || Cur.Op(w));
         public void Expect(string s)
         {
             if (Cur != null && (Cur.Op(s) || Cur.Is(s))) { p++; return; }
             throw new SqlError(102, "Incorrect syntax near '" + (Cur?.S ?? s) + "'.");
         }
 
-        static bool StartsPrimary(Tok x, Tok next) => x.K == K.Num || x.K == K.Str || x.K == K.Var || x.K == K.QId || x.Op("(") || x.Op("-") || x.Op("+") || x.Op("~")
-            || (x.K == K.Id && (!TSql.IsReserved(x) || x.IsAny("CASE", "NULL") || (x.IsAny("LEFT", "RIGHT") && next != null && next.Op("("))));
+        static bool StartsPrimary(Tok x) => x.K == K.Num || x.K == K.Str || x.K == K.Var || x.K == K.QId || x.Op("(") || x.Op("-") || x.Op("+") || x.Op("~")
+            || (x.K == K.Id && (!TSql.IsReserved(x) || x.IsAny("CASE", "NULL")));
 
         // Copies tokens up to `stop` (or an unmatched ')' or the end), rewriting every expression on the way.
         public string Seq(Func<Tok, bool> stop = null)
@@ -208,7 +209,7 @@ namespace SqlServerStandIn
                 if (x.Op(")") || (stop != null && stop(x))) break;
                 if (x.Is("WITH") && At(p + 1) != null && At(p + 1).Op("(")) { p += 2; Seq(); Expect(")"); continue; }
                 if (x.Is("SELECT")) sb.Append(SelectStmt());
-                else if (StartsPrimary(x, At(p + 1))) sb.Append(Expr());
+                else if (StartsPrimary(x)) sb.Append(Expr());
                 else if (x.K == K.Id) { sb.Append(x.S.ToUpperInvariant()); p++; }
                 else { sb.Append(x.S == "!=" ? "<>" : x.S); p++; }
                 sb.Append(' ');
@@ -240,10 +241,15 @@ namespace SqlServerStandIn
             return Primary();
         }
 
+        // `=` of SET/UPDATE assignments, which is no comparison
+        readonly HashSet<int> assigned = new HashSet<int>();
+        public void Assign() { Expect("="); assigned.Add(p - 1); }
+
+        // A date written as text and compared with something is read as a date (as SQL Server does for datetime columns).
         bool NearCmp(int i)
         {
             var prev = At(i - 1);
-            return TSql.IsCmp(prev) || TSql.IsCmp(At(i + 1)) || (prev != null && prev.Is("BETWEEN"))
+            return (TSql.IsCmp(prev) && !assigned.Contains(i - 1)) || TSql.IsCmp(At(i + 1)) || (prev != null && prev.Is("BETWEEN"))
                 || (prev != null && prev.Is("AND") && At(i - 3) != null && At(i - 3).Is("BETWEEN"));
         }
 
@@ -267,7 +273,7 @@ namespace SqlServerStandIn
                 case K.Op:
                     if (x.Op("("))
                     {
-                        p++; string inner = Cur != null && Cur.Is("SELECT") ? SelectStmt() : Seq();
+                        p++; string inner = Peek("SELECT") ? SelectStmt() : Seq();
                         Expect(")"); return "(" + inner + ")";
                     }
                     throw new SqlError(102, "Incorrect syntax near '" + x.S + "'.");
@@ -276,7 +282,7 @@ namespace SqlServerStandIn
             if (x.Is("CASE")) { p++; string body = Seq(y => y.Is("END")); Expect("END"); return "CASE " + body + " END"; }
             var parts = Path();
             if (parts.Count > 1 && parts[parts.Count - 1].Op("*")) return string.Join(".", parts.Take(parts.Count - 1).Skip(Math.Max(0, parts.Count - 2)).Select(q => TSql.Q(q.S))) + ".*";
-            if (Cur != null && Cur.Op("(") && parts[parts.Count - 1].K == K.Id) return Call(parts[parts.Count - 1].S.ToLowerInvariant());
+            if (Peek("(") && parts[parts.Count - 1].K == K.Id) return Call(parts[parts.Count - 1].S.ToLowerInvariant());
             return string.Join(".", parts.Select(q => TSql.Q(q.S)));
         }
 
@@ -284,7 +290,7 @@ namespace SqlServerStandIn
         public List<Tok> Path()
         {
             var parts = new List<Tok> { Next() };
-            while (Cur != null && Cur.Op(".") && At(p + 1) != null && (At(p + 1).K == K.Id || At(p + 1).K == K.QId || At(p + 1).Op("*"))) { p++; parts.Add(Next()); }
+            while (Peek(".") && At(p + 1) != null && (At(p + 1).K == K.Id || At(p + 1).K == K.QId || At(p + 1).Op("*"))) { p++; parts.Add(Next()); }
             int dbo = parts.FindLastIndex(q => q.S.Equals("dbo", StringComparison.OrdinalIgnoreCase));
             if (dbo >= 0 && dbo < parts.Count - 1) parts = parts.Skip(dbo + 1).ToList();
             if (parts.Count > 2 && !parts[parts.Count - 1].Op("*")) parts = parts.Skip(parts.Count - 2).ToList();
@@ -294,7 +300,7 @@ namespace SqlServerStandIn
         public string TypeName()
         {
             string n = Next().S.ToLowerInvariant();
-            if (Cur != null && Cur.Op("("))
+            if (Peek("("))
             {
                 p++; var a = new List<string>();
                 while (!AtEnd && !Cur.Op(")")) { var y = Next(); if (!y.Op(",")) a.Add(y.S.ToLowerInvariant()); }
@@ -305,10 +311,7 @@ namespace SqlServerStandIn
         }
 
         static readonly Dictionary<string, string> Renames = new Dictionary<string, string>
-        { {"isnull","ifnull"}, {"len","tlen"}, {"left","tleft"}, {"right","tright"}, {"substring","substr"}, {"charindex","tcharindex"},
-          {"newid","tnewid"}, {"scope_identity","tscopeid"}, {"year","tyear"}, {"month","tmonth"}, {"day","tday"}, {"isdate","tisdate"},
-          {"isnumeric","tisnumeric"}, {"datalength","tlen"}, {"str","tstr"}, {"ceiling","tceiling"}, {"floor","tfloor"}, {"space","tspace"},
-          {"replicate","treplicate"}, {"stuff","tstuff"} };
+        { {"isnull","ifnull"}, {"len","tlen"}, {"substring","substr"}, {"scope_identity","tscopeid"} };
 
         string Call(string name)
         {
@@ -318,10 +321,10 @@ namespace SqlServerStandIn
             else if (name == "convert")
             {
                 string ty = TypeName(); Expect(","); string e = Expr();
-                string style = "NULL"; if (Cur != null && Cur.Op(",")) { p++; style = Expr(); }
+                string style = "NULL"; if (Peek(",")) { p++; style = Expr(); }
                 r = "tconv('" + ty + "'," + e + "," + style + ")";
             }
-            else if (name == "datediff" || name == "dateadd" || name == "datepart" || name == "datename")
+            else if (name == "datediff" || name == "dateadd")
             {
                 string part = Next().S.ToLowerInvariant(); Expect(",");
                 r = "t" + name + "('" + part + "'," + Seq() + ")";
@@ -343,11 +346,11 @@ namespace SqlServerStandIn
             var sb = new StringBuilder("SELECT ");
             if (Cur != null && Cur.IsAny("DISTINCT", "ALL")) sb.Append(Next().S.ToUpperInvariant()).Append(' ');
             string limit = null;
-            if (Cur != null && Cur.Is("TOP"))
+            if (Peek("TOP"))
             {
                 p++;
                 if (Cur.Op("(")) { p++; limit = Expr(); Expect(")"); } else limit = Next().S;
-                if (Cur != null && Cur.Is("PERCENT")) p++;
+                if (Peek("PERCENT")) p++;
             }
             bool firstItem = true;
             while (!AtEnd)
@@ -356,15 +359,12 @@ namespace SqlServerStandIn
                 firstItem = false;
                 if (Cur.K == K.Var && At(p + 1) != null && At(p + 1).Op("="))
                 {
-                    string v = Next().S; p++;
+                    string v = Next().S; Assign();
                     sb.Append("tset('" + v + "'," + Seq(ItemStop) + ")");
                     Assigns = true; sb.Append(", "); continue;
                 }
-                string alias = null;
-                if ((Cur.K == K.Id && !TSql.IsReserved(Cur) || Cur.K == K.QId || Cur.K == K.Str) && At(p + 1) != null && At(p + 1).Op("=")) { alias = Next().S; p++; }
-                int s0 = p; string item = Seq(ItemStop); int n = p - s0;
-                if (alias == null && !Named(s0, n)) alias = "";
-                sb.Append(item).Append(alias != null ? " AS " + TSql.Q(alias) : "").Append(", ");
+                int s0 = p; string item = Seq(ItemStop);
+                sb.Append(item).Append(Named(s0, p - s0) ? "" : " AS []").Append(", ");
             }
             sb.Length -= 2;
             sb.Append(' ').Append(Seq());
@@ -378,7 +378,6 @@ namespace SqlServerStandIn
             if (n == 1) return t[s].K == K.Id || t[s].K == K.QId || t[s].Op("*");
             var last = t[s + n - 1]; var prev = t[s + n - 2];
             if (n == 3 && prev.Op(".")) return true;
-            if (n == 5 && t[s + 1].Op(".") && t[s + 3].Op(".")) return true;
             bool lastName = (last.K == K.Id && !TSql.IsReserved(last)) || last.K == K.QId || last.K == K.Str;
             return lastName && (prev.Is("AS") || prev.Op(")") || prev.K == K.Id || prev.K == K.QId || prev.K == K.Num || prev.K == K.Str || prev.Is("END"));
         }

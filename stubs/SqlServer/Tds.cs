@@ -228,26 +228,9 @@ namespace SqlServerStandIn
             catch (SqlError e) { w.Error(e.Number, e.Message); return; }
             string p = proc.ToLowerInvariant(); if (p.StartsWith("dbo.")) p = p.Substring(4);
             if (p != "sp_executesql" || args.Count == 0) { w.Error(2812, $"Could not find stored procedure '{proc}'."); return; }
-            var pars = new Dictionary<string, Var>();
-            if (args.Count > 1 && args[1].val is string decl)
-                foreach (var d in Split(decl))
-                {
-                    var t = TSql.Lex(d); if (t.Count < 2 || t[0].K != K.Var) continue;
-                    var rw = new Rewriter(t, 1); if (rw.Cur.Is("AS")) rw.Next();
-                    pars[t[0].S] = new Var { Type = rw.TypeName() };
-                }
-            foreach (var a in args.Skip(2)) { if (!pars.TryGetValue(a.name, out var v)) pars[a.name] = v = new Var { Type = "sql_variant" }; v.Val = a.val; }
+            var pars = new Dictionary<string, Var>(); // the declared types (args[1]) are not needed: values come typed
+            foreach (var a in args.Skip(2)) { pars[a.name] = new Var { Val = a.val }; }
             Batch(args[0].val as string ?? "", pars, w);
-        }
-
-        static IEnumerable<string> Split(string decl)
-        {
-            int depth = 0, start = 0;
-            for (int i = 0; i <= decl.Length; i++)
-            {
-                if (i == decl.Length || (decl[i] == ',' && depth == 0)) { yield return decl.Substring(start, i - start); start = i + 1; }
-                else if (decl[i] == '(') depth++; else if (decl[i] == ')') depth--;
-            }
         }
 
         static readonly DateTime Base1900 = new DateTime(1900, 1, 1);
@@ -258,17 +241,6 @@ namespace SqlServerStandIn
             int t = r.ReadByte();
             switch (t)
             {
-                case 0x1F: return null;
-                case 0x30: case 0x32: return (long)r.ReadByte();
-                case 0x34: return (long)r.ReadInt16();
-                case 0x38: return (long)r.ReadInt32();
-                case 0x7F: return r.ReadInt64();
-                case 0x3B: return (double)r.ReadSingle();
-                case 0x3E: return r.ReadDouble();
-                case 0x7A: return r.ReadInt32() / 10000.0;
-                case 0x3C: return Money8(r);
-                case 0x3D: return Dt(r.ReadInt32(), r.ReadUInt32());
-                case 0x3A: return TSql.Canon(Base1900.AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16()));
                 case 0x24: case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F:
                     {
                         r.ReadByte(); int len = r.ReadByte(); if (len == 0) return null;
@@ -281,22 +253,19 @@ namespace SqlServerStandIn
                             default: return len == 4 ? TSql.Canon(Base1900.AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16())) : Dt(r.ReadInt32(), r.ReadUInt32());
                         }
                     }
-                case 0x6A: case 0x6C: case 0x37: case 0x3F:
+                case 0x6A: case 0x6C:
                     {
                         r.ReadByte(); r.ReadByte(); int scale = r.ReadByte(); int len = r.ReadByte(); if (len == 0) return null;
                         bool pos = r.ReadByte() == 1; var mag = new BigInteger(r.ReadBytes(len - 1).Concat(new byte[] { 0 }).ToArray());
                         double v = (double)mag / Math.Pow(10, scale); return pos ? v : -v;
                     }
                 case 0x28: { int len = r.ReadByte(); if (len == 0) return null; return TSql.Canon(new DateTime(1, 1, 1).AddDays(U24(r))); }
-                case 0x29: case 0x2A: case 0x2B:
+                case 0x2A:
                     {
                         int scale = r.ReadByte(), len = r.ReadByte(); if (len == 0) return null;
-                        int tl = scale <= 2 ? 3 : scale <= 4 ? 4 : 5; var tb = r.ReadBytes(tl).Concat(new byte[8 - tl]).ToArray();
+                        var tb = r.ReadBytes(len - 3).Concat(new byte[11 - len]).ToArray();
                         var time = TimeSpan.FromTicks(BitConverter.ToInt64(tb, 0) * (long)Math.Pow(10, 7 - scale));
-                        if (t == 0x29) return time.ToString(@"hh\:mm\:ss");
-                        var d = new DateTime(1, 1, 1).AddDays(U24(r)) + time;
-                        if (t == 0x2B) d = d.AddMinutes(r.ReadInt16());
-                        return TSql.Canon(d);
+                        return TSql.Canon(new DateTime(1, 1, 1).AddDays(U24(r)) + time);
                     }
                 case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
                     {
@@ -307,13 +276,6 @@ namespace SqlServerStandIn
                         if (b == null) return null;
                         return !text ? b : t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b);
                     }
-                case 0x23: case 0x63: case 0x22:
-                    {
-                        r.ReadInt32(); if (t != 0x22) r.ReadBytes(5);
-                        int len = r.ReadInt32(); if (len < 0) return null; var b = r.ReadBytes(len);
-                        return t == 0x63 ? Encoding.Unicode.GetString(b) : t == 0x23 ? Encoding.Latin1.GetString(b) : (object)b;
-                    }
-                case 0xF1: { if (r.ReadByte() != 0) throw new SqlError(50000, "Typed XML parameters are not served by this stand-in."); var b = Plp(r); return b == null ? null : Encoding.Unicode.GetString(b); }
             }
             throw new SqlError(50000, $"Parameter type 0x{t:X2} is not served by this stand-in for SQL Server.");
         }
