@@ -44,7 +44,7 @@ namespace Helpdesk.Admin
                 order = "0";
             }
             string ext1 = "  ";
-            CategoryHelper.InsertCategory(title, int.Parse(ddl_midparentcategory.SelectedItem.Value), int.Parse(order), 2, "", "", code.Text, spec.Text, priece.Text,float.Parse(priece.Text));
+            CategoryHelper.InsertCategory(title, int.Parse(ddl_midparentcategory.SelectedItem.Value), int.Parse(order), 2, "", "", code.Text, spec.Text, piece.Text,float.Parse(priece.Text));
 
             Helper.Result(this, "操作成功");
             GridView1.DataBind();

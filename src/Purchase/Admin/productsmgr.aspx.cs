@@ -79,6 +79,8 @@ namespace Purchase.Admin
             {
                 DataRow dr = dt.Rows[0];
                 txt_productname.Text = dr["productname"].ToString();
+                txt_code.Text = dr["code"].ToString();
+                txt_price.Text = dr["price"].ToString();
 
                 txt_orderid.Text = dr["orderid"].ToString();
                 txt_piece.Text = dr["piece"].ToString();
