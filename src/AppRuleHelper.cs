@@ -163,7 +163,7 @@ public class AppRuleHelper
             sqlGetNextUid = @"
 declare @uid nvarchar(50)
 set @uid=''
-select @uid=uid from users_users left join users_usersinroles
+select @uid=users_users.uid from users_users left join users_usersinroles
 on users_users.uid=users_usersinroles.uid
 where  rolename='" + nextRole.Replace("'", "''") + @"'
 group by  users_users.uid 

@@ -46,11 +46,13 @@ public class Helper
 
     public static void ResultAjax(Page page, string msg)
     {
+        if (ScriptManager.GetCurrent(page) == null) { Result(page, msg); return; }
         ScriptManager.RegisterStartupScript(page, page.GetType(), "result", Alert(msg), true);
     }
 
     public static void ResultAjax(Page page, string msg, string url)
     {
+        if (ScriptManager.GetCurrent(page) == null) { Result(page, msg, url); return; }
         ScriptManager.RegisterStartupScript(page, page.GetType(), "result",
             Alert(msg) + "window.location.href='" + HttpUtility.JavaScriptStringEncode(url) + "';", true);
     }

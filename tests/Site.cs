@@ -6,6 +6,9 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
 
+// All tests share one database and one site (whose web.config a test may rewrite): run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// A browser for the tests: keeps cookies, GETs pages and posts their form back the way a browser does
 /// (hidden fields, current field values, the pressed button or __EVENTTARGET). ./test.sh sets PURCHASE_SITE.

@@ -254,7 +254,7 @@ values(
                 foreach (DataRow dr in dt.Rows)
                 {
                     AddSessionDetail(int.Parse(dr["category1id"].ToString()), dr["category1name"].ToString(), int.Parse(dr["category2id"].ToString())
-                        , dr["category3name"].ToString(), int.Parse(dr["category3id"].ToString()), dr["category3name"].ToString(), int.Parse(dr["number"].ToString()),
+                        , dr["category2name"].ToString(), int.Parse(dr["category3id"].ToString()), dr["category3name"].ToString(), int.Parse(dr["number"].ToString()),
                          dr["spec"].ToString(), dr["piece"].ToString(), dr["code"].ToString(), dr["intro"].ToString(), sid, int.Parse(dr["appuid"].ToString()), dr["appuname"].ToString());
 
                 }

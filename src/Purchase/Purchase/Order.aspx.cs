@@ -18,9 +18,9 @@ namespace Purchase.Purchase
                 string sqlstr = @"
 select * from purchase_session_lists  where id=" + sid + @"
 
-select productname, number,realprice,number*realprice as total   from purchase_sessiondetails where sid=" + sid + @"
+select productname, number,realprice,realprice as total   from purchase_sessiondetails where sid=" + sid + @"
 
-select  sum(number*realprice)    from purchase_sessiondetails where sid=" + sid + @"
+select  sum(realprice)    from purchase_sessiondetails where sid=" + sid + @"
 ";
                 DataSet ds = DBHelper.Instance.ExeDataSet(sqlstr);
                 DataRow dr = ds.Tables[0].Rows[0];
@@ -31,7 +31,7 @@ select  sum(number*realprice)    from purchase_sessiondetails where sid=" + sid 
                 }
                 else
                 {
-                    appuse.Text = dr["userid"].ToString() + "/" + dr["useitname"].ToString();
+                    appuse.Text = dr["appusername"].ToString() + "/" + dr["useritname"].ToString();
                 }
                 apptel.Text = dr["apptel"].ToString();
                 dept.Text = dr["useritdept"].ToString(); ;

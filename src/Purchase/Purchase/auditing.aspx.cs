@@ -58,6 +58,7 @@ namespace Purchase.Purchase
                 appemail.Text = dirow["appemail"].ToString();
                 apptel.Text = dirow["apptel"].ToString();
                 appusername.Text = dirow["appusername"].ToString();
+                hf_appuid.Value = dirow["uid"].ToString();
                 if (dirow["isthesame"].ToString() == "1")
                 {
                     useritdept.Text = dirow["appdept"].ToString();

@@ -102,7 +102,7 @@ namespace Purchase.Purchase
                       , ddl_to.SelectedItem.Value);
                 if (Helper.GetWebconfig("issendmail").ToString() == "1")
                 {
-                    mailhref =  PurchaseHelper.GetFullUrl("appform/auditing.aspx?id=" + sid);
+                    mailhref =  PurchaseHelper.GetFullUrl("purchase/auditing.aspx?sid=" + sid);
                     mailcontent = System.IO.File.ReadAllText(Server.MapPath("~/template/Mailtemplate_leave.htm"));
                     mailcontent = mailcontent.Replace("$url$", mailhref);
                     mailcontent = mailcontent.Replace("$id$", sid.ToString());

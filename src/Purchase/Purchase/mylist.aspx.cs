@@ -14,6 +14,7 @@ namespace Purchase.Purchase
         public int uid = 0;
         protected void Page_Load(object sender, EventArgs e)
         {
+            uid = UserHelper.GetUserId;
 
 
         }

@@ -34,7 +34,14 @@ namespace Purchase.Purchase
                     string next = AppRuleHelper.GetMyNextStep(int.Parse(uid), UserHelper.GetUserId);
                     if (next != "")
                     {
-                        ddl_audit.Items.FindByValue(next).Selected = true;
+                        if (ddl_audit.Items.FindByValue(next) != null)
+                            ddl_audit.Items.FindByValue(next).Selected = true;
+                        else if (ddl_admin.Items.FindByValue(next) != null)
+                        {
+                            ddl_admin.Items.FindByValue(next).Selected = true;
+                            rbl_admin.Checked = true;
+                            rbl_audit.Checked = false;
+                        }
                     }
                 }
             }
