@@ -12,29 +12,16 @@ public class CatalogAndReportsTests
 {
     private static readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-    private static object Sql(string sql, params object[] nameValues)
-    {
-        var ps = new List<SqlParameter>();
-        for (int i = 0; i < nameValues.Length; i += 2)
-            ps.Add(new SqlParameter((string)nameValues[i], nameValues[i + 1]));
-        return DBHelper.Instance.ExeScalar(sql, ps.ToArray());
-    }
-
-    private static int Id(string insert, params object[] nameValues)
-    {
-        return Convert.ToInt32(Sql(insert + " select scope_identity()", nameValues));
-    }
-
     private static string Col(string sql, params object[] nameValues)
     {
-        return Convert.ToString(Sql(sql, nameValues));
+        return Convert.ToString(Site.Sql(sql, nameValues));
     }
 
     /// <summary>A request line of product for user in dept, filed today; returns the request id.</summary>
     private static int Request(string user, string dept, string product)
     {
-        int sid = Id("insert into purchase_session_lists(uid,username,appusername,appdept,types) values(1,@u,@u,@d,@t)", "@u", user, "@d", dept, "@t", "type" + Tag);
-        Sql("insert into purchase_sessiondetails(sid,category2name,category3name,number,spec,piece) values(@s,@c,@p,2,'A4','box')",
+        int sid = Site.Id("insert into purchase_session_lists(uid,username,appusername,appdept,types) values(1,@u,@u,@d,@t)", "@u", user, "@d", dept, "@t", "type" + Tag);
+        Site.Sql("insert into purchase_sessiondetails(sid,category2name,category3name,number,spec,piece) values(@s,@c,@p,2,'A4','box')",
             "@s", sid, "@c", "group" + Tag, "@p", product);
         return sid;
     }
@@ -92,8 +79,8 @@ public class CatalogAndReportsTests
     [Fact]
     public void SupplierProductNeedsSupplierAndCategory()
     {
-        int sid = Id("insert into purchase_supply(supplyname) values(@n)", "@n", "psup" + Tag);
-        int cid = Id("insert into purchase_categories(catname,parentid,orderid,depth) values(@n,0,0,2)", "@n", "pcat" + Tag);
+        int sid = Site.Id("insert into purchase_supply(supplyname) values(@n)", "@n", "psup" + Tag);
+        int cid = Site.Id("insert into purchase_categories(catname,parentid,orderid,depth) values(@n,0,0,2)", "@n", "pcat" + Tag);
         Site s = Site.SignedIn();
         s.Get("/purchase/product.aspx");
         var f = new Dictionary<string, string> { { "txt_productname", "pen" + Tag }, { "txt_price", "2.5" }, { "txt_unit", "pcs" } };
@@ -113,7 +100,7 @@ public class CatalogAndReportsTests
     public void MerchantsAreSearchedAndListed()
     {
         foreach (string i in new[] { "01", "07" })
-            Sql("insert into purchase_merchant_list(company,username,tel,address) values(@c,'Wang','555','Road 1')", "@c", "m" + Tag + "-" + i);
+            Site.Sql("insert into purchase_merchant_list(company,username,tel,address) values(@c,'Wang','555','Road 1')", "@c", "m" + Tag + "-" + i);
         Site s = Site.SignedIn();
         s.Get("/purchase/Merchant.aspx");
         Assert.Contains("m" + Tag + "-01<", s.Html);
@@ -217,7 +204,7 @@ public class CatalogAndReportsTests
     [Fact]
     public void ProductsAreAddedEditedListedAndDeleted()
     {
-        int cid = Id("insert into purchase_categories(catname,parentid,orderid,types) values(@n,0,0,1)", "@n", "stock" + Tag);
+        int cid = Site.Id("insert into purchase_categories(catname,parentid,orderid,types) values(@n,0,0,1)", "@n", "stock" + Tag);
         Site s = Site.SignedIn();
         s.Get("/admin/productsmgr.aspx");
         s.Post(new Dictionary<string, string> { { "ddl_types", cid.ToString() }, { "txt_productname", "clip" + Tag }, { "txt_code", "K-1" },

@@ -12,27 +12,14 @@ public class PurchaseRequestTests
 {
     private readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-    private static object Sql(string sql, params object[] nameValues)
-    {
-        var ps = new List<SqlParameter>();
-        for (int i = 0; i < nameValues.Length; i += 2)
-            ps.Add(new SqlParameter((string)nameValues[i], nameValues[i + 1]));
-        return DBHelper.Instance.ExeScalar(sql, ps.ToArray());
-    }
-
-    private static int Id(string insert, params object[] nameValues)
-    {
-        return Convert.ToInt32(Sql(insert + " select scope_identity()", nameValues));
-    }
-
     /// <summary>A user (password "pw") in the given department with the given roles; returns the uid.</summary>
     private int User(string name, string dept, params string[] roles)
     {
         string hash = string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("pw")).Select(b => b.ToString("X2")));
-        int uid = Id("insert into users_users(username,password,displayname,email,department,tel) values(@n,@p,@n,@e,@d,'555')",
+        int uid = Site.Id("insert into users_users(username,password,displayname,email,department,tel) values(@n,@p,@n,@e,@d,'555')",
             "@n", name + Tag, "@p", hash, "@e", name + "@example.com", "@d", dept + Tag);
         foreach (string r in roles)
-            Sql("insert into users_usersinroles(uid,rolename) values(@u,@r)", "@u", uid, "@r", r);
+            Site.Sql("insert into users_usersinroles(uid,rolename) values(@u,@r)", "@u", uid, "@r", r);
         return uid;
     }
 
@@ -44,13 +31,13 @@ public class PurchaseRequestTests
     /// <summary>A request of uid, stored directly; auditstatus 1 = approved.</summary>
     private int Request(int uid, int auditstatus = 0)
     {
-        return Id("insert into purchase_session_lists(uid,username,appusername,appdept,reason,types,isthesame,auditstatus) values(@u,'x','x','d',@r,'1',1,@a)",
+        return Site.Id("insert into purchase_session_lists(uid,username,appusername,appdept,reason,types,isthesame,auditstatus) values(@u,'x','x','d',@r,'1',1,@a)",
             "@u", uid, "@r", "reason" + Tag, "@a", auditstatus);
     }
 
     private void SendTo(int sid, int toid)
     {
-        Sql("insert into purchase_log(appid,opusername,contents,fromid,toid) values(@a,'x',@c,0,@t)", "@a", sid, "@c", "please " + Tag, "@t", toid);
+        Site.Sql("insert into purchase_log(appid,opusername,contents,fromid,toid) values(@a,'x',@c,0,@t)", "@a", sid, "@c", "please " + Tag, "@t", toid);
     }
 
     private static string Col(string sql)
@@ -74,15 +61,15 @@ public class PurchaseRequestTests
     public void StaffRequestGoesThroughSupervisorAndAdminOperatorToTheOrder()
     {
         int staff = User("st", "Sales", "staff"), sup = User("sup", "Sales", "supervisor"), op = User("op", "Admin", "admin operator");
-        int c1 = Id("insert into purchase_categories(catname,parentid,depth) values(@n,0,1)", "@n", "Office" + Tag);
-        int c2 = Id("insert into purchase_categories(catname,parentid,depth) values('Paper',@p,2)", "@p", c1);
-        int pen = Id("insert into purchase_categories(catname,parentid,depth,code,spec,piece) values('Pen',@p,3,'P1','blue','box')", "@p", c2);
-        int ink = Id("insert into purchase_categories(catname,parentid,depth,code,spec,piece) values('Ink',@p,3,'I1','black','bottle')", "@p", c2);
-        int clip = Id("insert into purchase_categories(catname,parentid,depth,code) values('Clip',@p,3,'C1')", "@p", c2);
-        int s1 = Id("insert into purchase_supply(supplyname) values('Acme')"), s2 = Id("insert into purchase_supply(supplyname) values('Best')");
-        Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Acme pen',9,'box')", "@s", s1, "@c", pen);
-        Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Best pen',10,'box')", "@s", s2, "@c", pen);
-        Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Acme ink',2.5,'bottle')", "@s", s1, "@c", ink);
+        int c1 = Site.Id("insert into purchase_categories(catname,parentid,depth) values(@n,0,1)", "@n", "Office" + Tag);
+        int c2 = Site.Id("insert into purchase_categories(catname,parentid,depth) values('Paper',@p,2)", "@p", c1);
+        int pen = Site.Id("insert into purchase_categories(catname,parentid,depth,code,spec,piece) values('Pen',@p,3,'P1','blue','box')", "@p", c2);
+        int ink = Site.Id("insert into purchase_categories(catname,parentid,depth,code,spec,piece) values('Ink',@p,3,'I1','black','bottle')", "@p", c2);
+        int clip = Site.Id("insert into purchase_categories(catname,parentid,depth,code) values('Clip',@p,3,'C1')", "@p", c2);
+        int s1 = Site.Id("insert into purchase_supply(supplyname) values('Acme')"), s2 = Site.Id("insert into purchase_supply(supplyname) values('Best')");
+        Site.Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Acme pen',9,'box')", "@s", s1, "@c", pen);
+        Site.Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Best pen',10,'box')", "@s", s2, "@c", pen);
+        Site.Sql("insert into purchase_product(sid,catid,productname,price,unit) values(@s,@c,'Acme ink',2.5,'bottle')", "@s", s1, "@c", ink);
 
         // the staff user files it: lines chosen in cascade, the same product adds up, a third line is deleted
         Site s = As("st");

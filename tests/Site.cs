@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -118,6 +119,21 @@ public class Site
     public string Alert()
     {
         return Regex.Unescape(Regex.Match(Html, "alert\\('((?:[^'\\\\]|\\\\.)*)'\\)").Groups[1].Value);
+    }
+
+    /// <summary>Runs parameterised SQL (name, value, name, value...) through DBHelper; the first value back.</summary>
+    public static object Sql(string sql, params object[] nameValues)
+    {
+        var ps = new List<SqlParameter>();
+        for (int i = 0; i < nameValues.Length; i += 2)
+            ps.Add(new SqlParameter((string)nameValues[i], nameValues[i + 1]));
+        return DBHelper.Instance.ExeScalar(sql, ps.ToArray());
+    }
+
+    /// <summary>Runs an insert and returns the new identity.</summary>
+    public static int Id(string insert, params object[] nameValues)
+    {
+        return Convert.ToInt32(Sql(insert + " select scope_identity()", nameValues));
     }
 
     /// <summary>Reads the stand-in database through the product's own DBHelper.</summary>
