@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -12,14 +13,23 @@ public class DBHelper
     {
     }
 
-    private SqlCommand CreateCommand(SqlConnection con, string sql, SqlParameter[] p)
+    private T Execute<T>(string sql, SqlParameter[] p, Func<SqlCommand, T> run)
     {
-        SqlCommand cmd = new SqlCommand(sql, con);
-        if (p != null)
-            cmd.Parameters.AddRange(p);
-        return cmd;
+        using (SqlConnection con = new SqlConnection(Helper.GetCon()))
+        {
+            con.Open();
+            SqlCommand cmd = new SqlCommand(sql, con);
+            if (p != null)
+                cmd.Parameters.AddRange(p);
+            T result = run(cmd);
+            cmd.Parameters.Clear();
+            return result;
+        }
     }
 
+    /// <summary>
+    /// 每个结果集一张表
+    /// </summary>
     public DataSet ExeDataSet(string sql)
     {
         return ExeDataSet(sql, null);
@@ -27,14 +37,12 @@ public class DBHelper
 
     public DataSet ExeDataSet(string sql, SqlParameter[] p)
     {
-        using (SqlConnection con = new SqlConnection(Helper.GetCon()))
+        return Execute(sql, p, cmd =>
         {
             DataSet ds = new DataSet();
-            SqlCommand cmd = CreateCommand(con, sql, p);
             new SqlDataAdapter(cmd).Fill(ds);
-            cmd.Parameters.Clear();
             return ds;
-        }
+        });
     }
 
     public int ExeNonquery(string sql)
@@ -44,16 +52,12 @@ public class DBHelper
 
     public int ExeNonquery(string sql, SqlParameter[] p)
     {
-        using (SqlConnection con = new SqlConnection(Helper.GetCon()))
-        {
-            con.Open();
-            SqlCommand cmd = CreateCommand(con, sql, p);
-            int n = cmd.ExecuteNonQuery();
-            cmd.Parameters.Clear();
-            return n;
-        }
+        return Execute(sql, p, cmd => cmd.ExecuteNonQuery());
     }
 
+    /// <summary>
+    /// 第一行第一列, 没有行时为 null
+    /// </summary>
     public object ExeScalar(string sql)
     {
         return ExeScalar(sql, null);
@@ -61,13 +65,6 @@ public class DBHelper
 
     public object ExeScalar(string sql, SqlParameter[] p)
     {
-        using (SqlConnection con = new SqlConnection(Helper.GetCon()))
-        {
-            con.Open();
-            SqlCommand cmd = CreateCommand(con, sql, p);
-            object o = cmd.ExecuteScalar();
-            cmd.Parameters.Clear();
-            return o;
-        }
+        return Execute(sql, p, cmd => cmd.ExecuteScalar());
     }
 }
