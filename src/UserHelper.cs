@@ -1,3 +1,4 @@
+using System;
 using System.Data.SqlClient;
 using System.Web;
 
@@ -30,19 +31,18 @@ public class UserHelper
 
     public static bool IsInRole(string role)
     {
-        object o = DBHelper.Instance.ExeScalar(" select count(*) from users_usersinroles where uid=@uid and rolename=@rolename",
-            new SqlParameter[] { new SqlParameter("@uid", GetUserId), new SqlParameter("@rolename", role) });
-        return o != null && int.Parse(o.ToString()) > 0;
+        return IsInAnyRoles(role);
     }
 
     /// <summary>
-    /// roles 用分号隔开, 有其中任何一个角色即为 true
+    /// roles 用分号隔开, 有其中任何一个角色即为 true (角色一次读出, 见 AppRuleHelper.GetMyRole)
     /// </summary>
     public static bool IsInAnyRoles(string roles)
     {
+        string myroles = ";" + AppRuleHelper.GetMyRole(GetUserId);
         foreach (string role in roles.Split(';'))
         {
-            if (role.Trim() != "" && IsInRole(role.Trim()))
+            if (role.Trim() != "" && myroles.IndexOf(";" + role.Trim() + ";", StringComparison.OrdinalIgnoreCase) >= 0)
                 return true;
         }
         return false;
