@@ -156,7 +156,7 @@ public class Helper
 
 public static class LogText
 {
-    public static string New=UserHelper.GetUserName + "提交了一个新的申请。";
+    public static string New { get { return UserHelper.GetUserName + "提交了一个新的申请。"; } }
 }
 
 public class AppStatus

@@ -131,6 +131,20 @@ public class PurchaseRequestTests
     }
 
     [Fact]
+    public void EachNewRequestLogNamesItsOwnApplicant()
+    {
+        User("a", "Sales", "staff"); User("b", "Sales", "staff");
+        foreach (string name in new[] { "a", "b" })
+        {
+            Site s = As(name);
+            s.Get("/purchase/AppPro.aspx");
+            s.Post(new Dictionary<string, string> { { "txt_reason", "reason" + Tag } }, "Button2");
+            string sid = Regex.Match(s.Html, "purchase_nextstep.aspx\\?sid=(\\d+)").Groups[1].Value;
+            Assert.Equal(name + Tag + "提交了一个新的申请。", Col("select contents from purchase_log where appid=" + sid));
+        }
+    }
+
+    [Fact]
     public void NextStepWithoutApproverAsksToChoose()
     {
         int staff = User("st", "Ops", "staff");

@@ -13,11 +13,11 @@ public class SignInAndUsersTests
     }
 
     /// <summary>Adds a user through admin/EditUser.aspx and returns their uid.</summary>
-    private static int AddUser(Site admin, string name)
+    private static int AddUser(Site admin, string name, string sex = "男")
     {
         admin.Get("/admin/EditUser.aspx");
         admin.Post(new Dictionary<string, string> { { "username", name }, { "password", "pw" }, { "email", name + "@example.com" },
-            { "txt_displayname", name.ToUpper() } }, "add");
+            { "txt_displayname", name.ToUpper() }, { "ddl_sex", sex } }, "add");
         Assert.Equal("添加成功", admin.Alert());
         return Convert.ToInt32(Site.Query("select uid from users_users where username='" + name + "'").Rows[0]["uid"]);
     }
@@ -164,6 +164,16 @@ public class SignInAndUsersTests
         Assert.Equal("更新成功", s.Alert());
         Assert.Equal("Buyer", Field(uid, "title"));
         Assert.Equal("B2", Field(uid, "office"));
+    }
+
+    [Fact]
+    public void NewUserKeepsTheChosenSex()
+    {
+        Site s = Site.SignedIn();
+        int uid = AddUser(s, NewName("sex"), "女");
+        s.Get("/admin/EditUser.aspx?id=" + uid);
+        Assert.Equal("女", Field(uid, "sex"));
+        Assert.Contains("<option selected=\"selected\" value=\"女\">", s.Html);
     }
 
     [Fact]

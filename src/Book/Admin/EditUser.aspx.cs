@@ -97,7 +97,7 @@ namespace Book.Admin
             string office = this.office.Text;
             string fax = this.fax.Text;
             
-            int flag=UsersHelper.AddUser(username, pw, txt_displayname.Text, office, fax, tel,  email, department, image_small.Text,"", txt_title.Text, txt_staffcode.Text,txt_intro.Text);
+            int flag=UsersHelper.AddUser(username, pw, txt_displayname.Text, office, fax, tel,  email, department, image_small.Text,ddl_sex.SelectedItem.Value, txt_title.Text, txt_staffcode.Text,txt_intro.Text);
             if(flag>0)
             {
                 Helper.Refresh("users_users_");
