@@ -103,12 +103,25 @@ public class CatalogAndReportsTests
             Site.Sql("insert into purchase_merchant_list(company,username,tel,address) values(@c,'Wang','555','Road 1')", "@c", "m" + Tag + "-" + i);
         Site s = Site.SignedIn();
         s.Get("/purchase/Merchant.aspx");
+        s.Post(new Dictionary<string, string> { { "txt_key", "m" + Tag } }, "Button1");
         Assert.Contains("m" + Tag + "-01<", s.Html);
         s.Post(new Dictionary<string, string> { { "txt_key", "m" + Tag + "-07" } }, "Button1");
         Assert.Contains("m" + Tag + "-07<", s.Html);
         Assert.DoesNotContain("m" + Tag + "-01<", s.Html);
         s.Get("/purchase/GetAjax_merchant.aspx");
         Assert.Contains("<div onclick=o(\"m" + Tag + "-07,Wang,555,Road 1\")>m" + Tag + "-07</div>", s.Html);
+    }
+
+    [Fact]
+    public void MerchantPagesFollowTheQueryString()
+    {
+        for (int i = 0; i < 21; i++)
+            Site.Sql("insert into purchase_merchant_list(company) values(@c)", "@c", "page" + Tag + "-" + i);
+        var all = Site.Query("select company from purchase_merchant_list");
+        Site s = Site.SignedIn();
+        s.Get("/purchase/Merchant.aspx?page=2");
+        Assert.Contains(">" + all.Rows[20][0] + "<", s.Html);
+        Assert.DoesNotContain(">" + all.Rows[19][0] + "<", s.Html);
     }
 
     [Fact]
@@ -128,6 +141,7 @@ public class CatalogAndReportsTests
         Assert.DoesNotContain("paper" + Tag, s.Html);
         Press(s, s.Html, "导出Excel");
         Assert.Contains("toner" + Tag, s.Html);
+        Assert.Contains("申请单号", s.Html);
         Assert.DoesNotContain("<form", s.Html);
     }
 
@@ -185,11 +199,6 @@ public class CatalogAndReportsTests
         s.Get("/admin/categories2.aspx");
         s.Post(new Dictionary<string, string> { { "ddl_parentcategory", top }, { "txt_catname", "mid" + Tag }, { "txt_usernames", "admin" } }, "btnAdd");
         Assert.Equal(";1;", Col("select uids from purchase_categories where catname=@n and parentid=@p", "@n", "mid" + Tag, "@p", top));
-        s.Get("/admin/categories2.aspx");
-        Press(s, Row(s.Html, "mid" + Tag), "编辑");
-        string row = Row(s.Html, "mid" + Tag);
-        Press(s, row, "更新", new Dictionary<string, string> { { Texts(row)[1], "admin;nobody" + Tag } });
-        Assert.Equal(";admin;", Col("select usernames from purchase_categories where catname=@n", "@n", "mid" + Tag));
         string mid = Col("select id from purchase_categories where catname=@n", "@n", "mid" + Tag);
         s.Get("/admin/categories3.aspx");
         s.Post(new Dictionary<string, string> { { "ddl_parentcategory", top } });
@@ -199,6 +208,34 @@ public class CatalogAndReportsTests
         Assert.Contains("<td>leaf" + Tag + "</td>", s.Html);
         Assert.Equal("box", Col("select piece from purchase_categories where parentid=@p and depth=2", "@p", mid));
         Assert.Equal("3.5", Col("select price from purchase_categories where parentid=@p", "@p", mid));
+    }
+
+    [Fact]
+    public void CategoryTypeIsChangedInTheGrid()
+    {
+        Site.Sql("insert into purchase_categories(catname,parentid,orderid,depth) values(@n,0,0,1)", "@n", "blank" + Tag);
+        Site.Sql("insert into purchase_categories(catname,parentid,orderid,types) values(@n,0,0,1)", "@n", "paper" + Tag);
+        Site s = Site.SignedIn();
+        s.Get("/admin/categories.aspx");
+        Press(s, Row(s.Html, "blank" + Tag), "编辑");
+        Press(s, Row(s.Html, "paper" + Tag), "编辑");
+        string row = Row(s.Html, "paper" + Tag);
+        Assert.Contains("<option selected=\"selected\" value=\"1\">", row);
+        Press(s, row, "更新", new Dictionary<string, string> { { Texts(row)[0], "laptop" + Tag }, { "ddl_types", "2" } });
+        Assert.Equal("2", Col("select types from purchase_categories where catname=@n", "@n", "laptop" + Tag));
+    }
+
+    [Fact]
+    public void LevelTwoCategoryIsEditedInTheGrid()
+    {
+        int top = Site.Id("insert into purchase_categories(catname,parentid,orderid,depth) values(@n,0,0,0)", "@n", "up" + Tag);
+        Site.Sql("insert into purchase_categories(catname,parentid,orderid,depth) values(@n,@p,0,1)", "@n", "sub" + Tag, "@p", top);
+        Site s = Site.SignedIn();
+        s.Get("/admin/categories2.aspx");
+        Press(s, Row(s.Html, "sub" + Tag), "编辑");
+        string row = Row(s.Html, "sub" + Tag);
+        Press(s, row, "更新", new Dictionary<string, string> { { Texts(row)[0], "sub2" + Tag }, { Texts(row)[1], "admin;nobody" + Tag } });
+        Assert.Equal(";admin;", Col("select usernames from purchase_categories where catname=@n", "@n", "sub2" + Tag));
     }
 
     [Fact]
@@ -223,15 +260,14 @@ public class CatalogAndReportsTests
     }
 
     [Fact]
-    public void RulesAreReadAndSaved()
+    public void RulesSavedUnchangedStayTheSame()
     {
         string path = Path.Combine(Environment.GetEnvironmentVariable("PURCHASE_SITEDIR"), "App_Data", "rule.txt");
         string rules = File.ReadAllText(path);
         DateTime before = File.GetLastWriteTimeUtc(path);
         Site s = Site.SignedIn();
         s.Get("/admin/ruleconfig.aspx");
-        Assert.Contains(rules.Split('\n')[0], s.Html);
-        s.Post(new Dictionary<string, string> { { "txt_rule", rules } }, "Button1");
+        s.Post(new Dictionary<string, string>(), "Button1");
         Assert.True(File.GetLastWriteTimeUtc(path) > before);
         Assert.Equal(rules, File.ReadAllText(path));
     }

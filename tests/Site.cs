@@ -104,8 +104,9 @@ public class Site
             if (sel.Success) values[m.Groups[1].Value] = WebUtility.HtmlDecode(sel.Groups[1].Value + sel.Groups[2].Value);
             else if (first.Success && !Regex.IsMatch(m.Value, "multiple|size=", RegexOptions.IgnoreCase)) values[m.Groups[1].Value] = WebUtility.HtmlDecode(first.Groups[1].Value);
         }
-        foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
-            values[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        // as a browser: the newline right after <textarea> is dropped, line breaks go back as CRLF
+        foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>\r?\n?(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+            values[m.Groups[1].Value] = Regex.Replace(WebUtility.HtmlDecode(m.Groups[2].Value), "\r?\n", "\r\n");
         return values;
     }
 

@@ -18,7 +18,7 @@
     </asp:DetailsView>
     <h3>类别</h3>
     <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="False" DataKeyNames="id"
-        DataSourceID="SqlDataSource1" OnRowDataBound="GridView1_RowDataBound" OnRowEditing="GridView1_RowEditing">
+        DataSourceID="SqlDataSource1" OnRowDataBound="GridView1_RowDataBound" OnRowEditing="GridView1_RowEditing" OnRowUpdating="GridView1_RowUpdating">
         <Columns>
             <asp:CommandField ShowEditButton="True" ButtonType="Button" EditText="编辑" UpdateText="更新" CancelText="取消" />
             <asp:BoundField DataField="id" HeaderText="编号" ReadOnly="True" />
@@ -27,6 +27,9 @@
                 <ItemTemplate>
                     <asp:Label ID="lbl_types" runat="server"></asp:Label>
                 </ItemTemplate>
+                <EditItemTemplate>
+                    <asp:DropDownList ID="ddl_types" runat="server"></asp:DropDownList>
+                </EditItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField HeaderText="排序">
                 <ItemTemplate>
@@ -40,7 +43,7 @@
         OnSelecting="SqlDataSource1_Selecting"
         SelectCommand="select id, catname, types, orderid from purchase_categories order by orderid asc, id asc"
         InsertCommand="insert into purchase_categories (catname, types, orderid) values (@catname, @types, @orderid)"
-        UpdateCommand="update purchase_categories set catname = @catname where id = @id">
+        UpdateCommand="update purchase_categories set catname = @catname, types = @types where id = @id">
         <InsertParameters>
             <asp:Parameter Name="catname" Type="String" />
             <asp:ControlParameter Name="types" ControlID="DetailsView1$DropDownList1" PropertyName="SelectedValue" Type="Int32" />
@@ -48,6 +51,7 @@
         </InsertParameters>
         <UpdateParameters>
             <asp:Parameter Name="catname" Type="String" />
+            <asp:Parameter Name="types" Type="Int32" />
             <asp:Parameter Name="id" Type="Int32" />
         </UpdateParameters>
     </asp:SqlDataSource>

@@ -6,10 +6,10 @@
     <table>
         <tr><td>一级类别</td><td><asp:DropDownList ID="ddl_parentcategory" runat="server"></asp:DropDownList></td></tr>
         <tr><td>类别名称</td><td><asp:TextBox ID="txt_catname" runat="server"></asp:TextBox>
-            <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_catname" ErrorMessage="请填写类别名称"></asp:RequiredFieldValidator></td></tr>
+            <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_catname" ErrorMessage="请填写类别名称" ValidationGroup="add"></asp:RequiredFieldValidator></td></tr>
         <tr><td>排序</td><td><asp:TextBox ID="txt_orderid" runat="server"></asp:TextBox></td></tr>
         <tr><td>负责人</td><td><asp:TextBox ID="txt_usernames" runat="server"></asp:TextBox> (用户名, 多个用 ; 分隔)</td></tr>
-        <tr><td></td><td><asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="Button1_Click" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="Button1_Click" ValidationGroup="add" /></td></tr>
     </table>
     <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="False" DataKeyNames="id"
         DataSourceID="SqlDataSource1" OnRowUpdating="GridView1_RowUpdating">

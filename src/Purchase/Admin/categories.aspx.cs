@@ -40,12 +40,20 @@ namespace Purchase.Admin
                 if(lbl_types!=null)
                     lbl_types.Text = CategoryHelper.GetProNameByValue(drv.Row["types"].ToString());
                 if(ddl_types!=null)
+                {
                     CategoryHelper.BindCatPro(ddl_types);
+                    ddl_types.SelectedIndex = ddl_types.Items.IndexOf(ddl_types.Items.FindByValue(drv.Row["types"].ToString()));
+                }
             }
         }
 
         protected void GridView1_RowEditing(object sender, GridViewEditEventArgs e)
         {
+        }
+
+        protected void GridView1_RowUpdating(object sender, GridViewUpdateEventArgs e)
+        {
+            e.NewValues["types"] = ((DropDownList)GridView1.Rows[e.RowIndex].FindControl("ddl_types")).SelectedValue;
         }
         protected void SqlDataSource1_Selecting(object sender, SqlDataSourceSelectingEventArgs e)
         {

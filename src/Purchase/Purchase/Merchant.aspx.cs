@@ -35,6 +35,9 @@ namespace Purchase.Purchase
 	        {
 		        sqlstr=" select  * from purchase_merchant_list where company+username+address like '%" +this.txt_key.Text.Replace("'", "''") +"%' " ;
 	        }
+            int page;
+            int.TryParse(Request.QueryString["page"], out page);
+            Pager.SetPageProperties(IsPostBack || page < 1 ? 0 : (page - 1) * Pager.PageSize, Pager.PageSize, false);
          lv_lists.DataSource = DBHelper.Instance.ExeDataSet(sqlstr);
             lv_lists.DataBind();
         }

@@ -22,6 +22,7 @@ namespace Purchase.Purchase
 
             Response.Clear();
             Response.Charset = "gb2312";
+            Response.ContentEncoding = System.Text.Encoding.GetEncoding("gb2312");
             Response.AddHeader("content-disposition", "attachment;filename=storeout.xls");
             Response.ContentType = "application/ms-excel";
             System.IO.StringWriter stringWrite = new System.IO.StringWriter();
