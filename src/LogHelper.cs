@@ -3,9 +3,8 @@ using System.Web;
 using System.Data.SqlClient;
 
 /// <summary>
-/// The Content strings read DateTime.Now once, when the static fields are first initialised, so
-/// every later message shows that same time. If the class is first touched at 09:00, a message
-/// formatted at 17:00 still says 09:00. {0} and {1} are string.Format slots.
+/// The Content strings read DateTime.Now each time they are read, so each message shows the time
+/// it was formatted. {0} and {1} are string.Format slots.
 /// </summary>
 public class LogTip
 {
@@ -14,20 +13,20 @@ public class LogTip
 
     ///加班日志
     public static string OvertimeNewTipTitle = "{0}申请ID为{1}的加班单";
-    public static string OvertimeNewTipContent = "{0}于" + System.DateTime.Now + " 申请了ID为{1}的加班单";
+    public static string OvertimeNewTipContent { get { return "{0}于" + System.DateTime.Now + " 申请了ID为{1}的加班单"; } }
 
     ///取消加班单日志
     public static string OvertimeCancelTipTitle = "{0}取消ID为{1}的加班单";
-    public static string OvertimeCancelTipContent = "{0}于" + System.DateTime.Now + " 取消了ID为{1}的加班单";
+    public static string OvertimeCancelTipContent { get { return "{0}于" + System.DateTime.Now + " 取消了ID为{1}的加班单"; } }
 
 
     ////采购
     public static string OvertimeDeleteTipTitle = "新采购ID:";
-    public static string OvertimeDeleteTipContent = "于" + System.DateTime.Now + " 采购了新的系统";
+    public static string OvertimeDeleteTipContent { get { return "于" + System.DateTime.Now + " 采购了新的系统"; } }
 
     ///取消请假单日志
     public static string LeaveCancelTipTitle = "{0}取消ID为{1}的请假单";
-    public static string LeaveCancelTipContent = "{0}于" + System.DateTime.Now + " 取消了ID为{1}的请假单";
+    public static string LeaveCancelTipContent { get { return "{0}于" + System.DateTime.Now + " 取消了ID为{1}的请假单"; } }
 }
 
 

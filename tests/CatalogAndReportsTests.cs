@@ -109,7 +109,7 @@ public class CatalogAndReportsTests
         Assert.Contains("m" + Tag + "-07<", s.Html);
         Assert.DoesNotContain("m" + Tag + "-01<", s.Html);
         s.Get("/purchase/GetAjax_merchant.aspx");
-        Assert.Contains("<div onclick=o(\"m" + Tag + "-07,Wang,555,Road 1\")>m" + Tag + "-07</div>", s.Html);
+        Assert.Contains("<div onclick=\"o(&quot;m" + Tag + "-07,Wang,555,Road 1&quot;)\">m" + Tag + "-07</div>", s.Html);
     }
 
     [Fact]
@@ -197,11 +197,13 @@ public class CatalogAndReportsTests
         Assert.Contains("top" + Tag, s.Html);
         string top = Col("select id from purchase_categories where catname=@n and parentid=0", "@n", "top" + Tag);
         s.Get("/admin/categories2.aspx");
-        s.Post(new Dictionary<string, string> { { "ddl_parentcategory", top }, { "txt_catname", "mid" + Tag }, { "txt_usernames", "admin" } }, "btnAdd");
+        s.Post(new Dictionary<string, string> { { "ddl_parentcategory", top }, { "txt_catname", "mid" + Tag }, { "txt_usernames", "admin;nobody" + Tag } }, "btnAdd");
         Assert.Equal(";1;", Col("select uids from purchase_categories where catname=@n and parentid=@p", "@n", "mid" + Tag, "@p", top));
         string mid = Col("select id from purchase_categories where catname=@n", "@n", "mid" + Tag);
         s.Get("/admin/categories3.aspx");
         s.Post(new Dictionary<string, string> { { "ddl_parentcategory", top } });
+        s.Post(new Dictionary<string, string> { { "ddl_midparentcategory", mid }, { "txt_catname", "leaf" + Tag }, { "priece", "" } }, "btnAdd");
+        Assert.Equal("请填写正确的价格", s.Alert());
         s.Post(new Dictionary<string, string> { { "ddl_midparentcategory", mid }, { "txt_catname", "leaf" + Tag }, { "code", "C-9" },
             { "spec", "A4" }, { "piece", "box" }, { "priece", "3.5" } }, "btnAdd");
         Assert.Equal("操作成功", s.Alert());
@@ -300,16 +302,17 @@ public class CatalogAndReportsTests
     [Fact]
     public void UserPickersReturnTheChosenUser()
     {
-        foreach (var p in new[] { new[] { "accountsystem/Popup.aspx", "admin$Administrator$Administration$admin@example.com", "SetValue" },
-            new[] { "appform/Pop2.aspx", "Administrator$admin$admin@example.com$$Administration", "SetOpValue" } })
+        Site.Sql("insert into users_users(username,loginname,staffcode,displayname,department,email) values(@n,'','',@d,'Sales','o@example.com')", "@n", "pick" + Tag, "@d", "O'Neil");
+        foreach (var p in new[] { new[] { "accountsystem/Popup.aspx", "pick" + Tag + "$O'Neil$Sales$o@example.com", "SetValue" },
+            new[] { "appform/Pop2.aspx", "O'Neil$pick" + Tag + "$o@example.com$$Sales", "SetOpValue" } })
         {
             Site s = Site.SignedIn();
             s.Get("/" + p[0]);
-            s.Post(new Dictionary<string, string> { { "txtAD", "adm" } }, "Search");
-            Assert.Contains("value=\"" + p[1] + "\"", s.Html);
+            s.Post(new Dictionary<string, string> { { "txtAD", "pick" + Tag } }, "Search");
+            Assert.Contains("value=\"" + p[1] + "\"", WebUtility.HtmlDecode(s.Html));
             s.Post(new Dictionary<string, string> { { "left", p[1] } }, "move");
             s.Post(new Dictionary<string, string>(), "Close");
-            Assert.Contains("window.opener." + p[2] + "('" + p[1] + "')", s.Html);
+            Assert.Equal(p[1], Regex.Unescape(Regex.Match(s.Html, "window\\.opener\\." + p[2] + "\\('((?:[^'\\\\]|\\\\.)*)'\\)").Groups[1].Value));
         }
     }
 }

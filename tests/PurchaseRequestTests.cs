@@ -128,6 +128,13 @@ public class PurchaseRequestTests
         Assert.Contains(">36.25<", o.Html);
         Assert.Contains("Best pen", o.Html);
         Assert.Contains("st" + Tag + "/Bob<", o.Html);
+
+        // a line whose category has no supplier is saved without one
+        int sid2 = Request(staff, 1);
+        Site.Sql("insert into purchase_sessiondetails(sid,category3id,category3name,number) values(@s,@c,'Clip',2)", "@s", sid2, "@c", clip);
+        o.Get("/purchase/processPurchase.aspx?sid=" + sid2);
+        o.Post(new Dictionary<string, string>(), "Button1");
+        Assert.Contains("order.aspx", o.Url.AbsolutePath);
     }
 
     [Fact]

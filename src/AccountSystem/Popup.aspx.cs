@@ -22,7 +22,7 @@ namespace AccountSystem
             {
                 text =li.Value; 
             }
-            string s = "<script language=javascript>window.opener.SetValue('" + text + "');window.close();</script>";
+            string s = "<script language=javascript>window.opener.SetValue('" + System.Web.HttpUtility.JavaScriptStringEncode(text) + "');window.close();</script>";
             this.RegisterStartupScript("returnvalue", s);
         }
         protected void Search_Click(object sender, EventArgs e)

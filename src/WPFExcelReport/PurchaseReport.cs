@@ -80,25 +80,29 @@ namespace WPFExcelReport
             exAgent.Company = "";
             exAgent.strExcelFile = strExcelFile;
 
-            // Month and day are not zero-padded, so the part is ambiguous. For example, January 15
-            // and November 5 both yield "115" after the year, and their exports map to the same
-            // file name.
-            String strDateSector = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            // Month and day are zero-padded, so each day maps to its own file name.
+            String strDateSector = DateTime.Now.ToString("yyyyMMdd");
             strFileName = "Purchase\\" + "采购原料报表" + strDateSector + ".xls";
             // Colons are stripped because Excel rejects ':' in sheet names. The text depends on
             // the current culture's short time pattern, for example "9:05 PM" becomes "905 PM".
             // Two exports within the same minute produce the same sheet name.
             strSheetName = DateTime.Now.ToShortTimeString().Replace(":", "");
-            // The sheet must exist before FillInData runs, because rows are written into the sheet
-            // created here from strTemplate.
-            exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
-            // Rows start at row 2, column 1. The table "EKPOS" must exist in dsSource, or the fill
-            // receives null.
-            base.FillInData(columns, dsSource.Tables["EKPOS"], 2, 1);
-
-            if (exAgent != null)
+            try
             {
-                exAgent.Save("");
+                // The sheet must exist before FillInData runs, because rows are written into the sheet
+                // created here from strTemplate.
+                exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
+                // Rows start at row 2, column 1. The table "EKPOS" must exist in dsSource, or the fill
+                // receives null.
+                base.FillInData(columns, dsSource.Tables["EKPOS"], 2, 1);
+
+                if (exAgent != null)
+                {
+                    exAgent.Save("");
+                }
+            }
+            finally
+            {
                 exAgent.Close();
             }
         }
@@ -131,17 +135,23 @@ namespace WPFExcelReport
             exAgent.Company = "";
             exAgent.strExcelFile = strExcelFile;
 
-            String strDateSector = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            String strDateSector = DateTime.Now.ToString("yyyyMMdd");
             strFileName = "Purchase\\" + "供应商采购量" + strDateSector + ".xls";
             strSheetName = DateTime.Now.ToShortTimeString().Replace(":", "");
-            exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
-            // The table "PURCHASE_SUPP_SUMM" must exist in dsSource. Rows start at row 2, column
-            // 1.
-            base.FillInData(columns, dsSource.Tables["PURCHASE_SUPP_SUMM"], 2, 1);
-
-            if (exAgent != null)
+            try
             {
-                exAgent.Save("");
+                exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
+                // The table "PURCHASE_SUPP_SUMM" must exist in dsSource. Rows start at row 2, column
+                // 1.
+                base.FillInData(columns, dsSource.Tables["PURCHASE_SUPP_SUMM"], 2, 1);
+
+                if (exAgent != null)
+                {
+                    exAgent.Save("");
+                }
+            }
+            finally
+            {
                 exAgent.Close();
             }
         }
@@ -190,16 +200,22 @@ namespace WPFExcelReport
             exAgent.Company = "";
             exAgent.strExcelFile = strExcelFile;
 
-            String strDateSector = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            String strDateSector = DateTime.Now.ToString("yyyyMMdd");
             strFileName = "Purchase\\" + "原料订购记录" + strDateSector + ".xls";
             strSheetName = DateTime.Now.ToShortTimeString().Replace(":", "");
-            exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
-            // The table "Pur_Mat_List" must exist in dsSource. Rows start at row 2, column 1.
-            base.FillInData(columns, dsSource.Tables["Pur_Mat_List"], 2, 1);
-
-            if (exAgent != null)
+            try
             {
-                exAgent.Save("");
+                exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
+                // The table "Pur_Mat_List" must exist in dsSource. Rows start at row 2, column 1.
+                base.FillInData(columns, dsSource.Tables["Pur_Mat_List"], 2, 1);
+
+                if (exAgent != null)
+                {
+                    exAgent.Save("");
+                }
+            }
+            finally
+            {
                 exAgent.Close();
             }
         }
@@ -239,16 +255,22 @@ namespace WPFExcelReport
             exAgent.Company = "";
             exAgent.strExcelFile = strExcelFile;
 
-            String strDateSector = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            String strDateSector = DateTime.Now.ToString("yyyyMMdd");
             strFileName = "Purchase\\" + "纱线库存报表" + strDateSector + ".xls";
             strSheetName = DateTime.Now.ToShortTimeString().Replace(":", "");
-            exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
-            // The table "INVENTORY_YARN" must exist in dsSource. Rows start at row 2, column 1.
-            base.FillInData(columns, dsSource.Tables["INVENTORY_YARN"], 2, 1);
-
-            if (exAgent != null)
+            try
             {
-                exAgent.Save("");
+                exAgent.CreateNewSheet(strFileName, strTemplate, strSheetName, "", "");
+                // The table "INVENTORY_YARN" must exist in dsSource. Rows start at row 2, column 1.
+                base.FillInData(columns, dsSource.Tables["INVENTORY_YARN"], 2, 1);
+
+                if (exAgent != null)
+                {
+                    exAgent.Save("");
+                }
+            }
+            finally
+            {
                 exAgent.Close();
             }
         }

@@ -136,7 +136,7 @@ namespace WPFExcelReport
         {
 
             // The button is hidden while the report is built so it cannot start a second export.
-            // If an exception is thrown, the catch does not show it again.
+            // If an exception is thrown, the catch shows it again.
             PurchaseMaterial.Visibility = Visibility.Hidden;
             DataSet dsSource = new DataSet();
             dsSource.Clear();
@@ -153,10 +153,10 @@ namespace WPFExcelReport
                 " AND (VAR = :VAR OR :VAR IS NULL) " +
                 " AND (FARBE = :FARBE OR :FARBE IS NULL) " +
                 " AND (LIEFNR = :LIEFNR OR :LIEFNR IS NULL) " +
-                "  AND ( ORDERDATE > :FROMORDERDATE OR :FROMORDERDATE IS NULL) " +
-                " AND (ORDERDATE < :ENDORDERDATE OR :ENDORDERDATE IS NULL) " +
-                " AND (INCOMEDATE > :FROMINCOMEDATE OR :FROMINCOMEDATE IS NULL) " +
-                " AND (INCOMEDATE < :ENDINCOMEDATE OR :ENDINCOMEDATE IS NULL) ";
+                "  AND ( ORDERDATE >= :FROMORDERDATE OR :FROMORDERDATE IS NULL) " +
+                " AND (ORDERDATE <= :ENDORDERDATE OR :ENDORDERDATE IS NULL) " +
+                " AND (INCOMEDATE >= :FROMINCOMEDATE OR :FROMINCOMEDATE IS NULL) " +
+                " AND (INCOMEDATE <= :ENDINCOMEDATE OR :ENDINCOMEDATE IS NULL) ";
                 // The combo box text is used rather than the selected item, so a value typed by
                 // hand also filters, and a cleared box sends "", which matches everything.
                 orlReadCommand.Parameters.Add("ART", OracleType.NVarChar).Value = GSARTComboBox.Text.ToString() as string;
@@ -235,6 +235,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                PurchaseMaterial.Visibility = Visibility.Visible;
             }
         }
 
@@ -283,11 +284,10 @@ namespace WPFExcelReport
                 m_GSART = gsart;
 
                 DataTable gsdat = iNTEXDataSet.Tables["GSDAT"];
-                // StartsWith is a prefix match, so an article whose code begins with another
-                // article's code also adds its variants to the list. Each DISTINCT (GSART, GSVAR)
-                // row adds one entry.
+                // Only rows of exactly this article are taken; the stored code is trimmed of its
+                // fixed-width padding first. Each DISTINCT (GSART, GSVAR) row adds one entry.
                 var gsdatList = from gskat in gsdat.AsEnumerable()
-                                where (gskat.Field<string>("GSART")).StartsWith(gsart)
+                                where (gskat.Field<string>("GSART")).Trim() == gsart
                                 select gskat;
                 foreach (DataRow row in gsdatList)
                 {
@@ -313,7 +313,7 @@ namespace WPFExcelReport
 
                 DataTable gscolor = iNTEXDataSet.Tables["GSCOLOR"];
                 var gsvarList = from gssarw in gscolor.AsEnumerable()
-                                where (gssarw.Field<string>("GSCART")).StartsWith(m_GSART) && (gssarw.Field<string>("GSCVAR")).StartsWith(m_GSVAR)
+                                where (gssarw.Field<string>("GSCART")).Trim() == m_GSART && (gssarw.Field<string>("GSCVAR")).Trim() == m_GSVAR.Trim()
                                 select gssarw;
                 foreach (DataRow row in gsvarList)
                 {
@@ -338,13 +338,13 @@ namespace WPFExcelReport
                 orlReadCommand = OracleDB.CreateCommand();
 
                 // Totals are grouped per supplier number and name, so a supplier whose name varies
-                // between rows shows up as separate lines. The order-date bounds are exclusive
+                // between rows shows up as separate lines. The order-date bounds are inclusive
                 // here as well.
                 orlReadCommand.CommandText = "SELECT LIEFNR,SUPPLIER,SUM(ORDERQTY) AS QUANTITY, " +
                 " SUM(VALUE) AS VALUE " +
                 " FROM PURCHASE_REPORT  " +
-                " WHERE (ORDERDATE > :OPENORDERDATE1 OR :OPENORDERDATE1 IS NULL) " +
-                " AND (ORDERDATE < :OPENORDERDATE2 OR :OPENORDERDATE2 IS NULL) " +
+                " WHERE (ORDERDATE >= :OPENORDERDATE1 OR :OPENORDERDATE1 IS NULL) " +
+                " AND (ORDERDATE <= :OPENORDERDATE2 OR :OPENORDERDATE2 IS NULL) " +
                 " GROUP BY LIEFNR,SUPPLIER ";
 
                 orlReadCommand.Parameters.Add("OPENORDERDATE1", OracleType.NVarChar).Value = openorderdate1 as string;
@@ -395,6 +395,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                Supp_Pur_Summ.Visibility = Visibility.Visible;
             }
         }
 
@@ -543,6 +544,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                Pur_Mat_List.Visibility = Visibility.Visible;
             }
         }
 
@@ -611,6 +613,7 @@ namespace WPFExcelReport
             catch (Exception ex)
             {
                 Tracer.Error(ex.StackTrace, ex);
+                Material_Inventory.Visibility = Visibility.Visible;
             }
         }
     }

@@ -32,7 +32,7 @@ namespace Appform.Appform
             {
                 returnstr = rl.Value;
             }
-            string script = "<script language=javascript>window.opener.SetOpValue('" + returnstr + "');window.close();</script>";
+            string script = "<script language=javascript>window.opener.SetOpValue('" + HttpUtility.JavaScriptStringEncode(returnstr) + "');window.close();</script>";
             Page.RegisterStartupScript("returnvalue", script);
         }
 

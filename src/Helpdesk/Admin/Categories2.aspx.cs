@@ -100,8 +100,12 @@ namespace Helpdesk.Admin
                     cmd.CommandText = sql;
                     cmd.Parameters.Clear();
                     cmd.Parameters.AddWithValue("@username", temp);
-                    uids += cmd.ExecuteScalar().ToString() + ";";
-                    usernames += temp + ";";
+                    object uid = cmd.ExecuteScalar();
+                    if (uid != null && uid != DBNull.Value)
+                    {
+                        uids += uid + ";";
+                        usernames += temp + ";";
+                    }
                 }
 
             }

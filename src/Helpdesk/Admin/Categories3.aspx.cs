@@ -44,7 +44,13 @@ namespace Helpdesk.Admin
                 order = "0";
             }
             string ext1 = "  ";
-            CategoryHelper.InsertCategory(title, int.Parse(ddl_midparentcategory.SelectedItem.Value), int.Parse(order), 2, "", "", code.Text, spec.Text, piece.Text,float.Parse(priece.Text));
+            float price;
+            if (!float.TryParse(priece.Text, out price))
+            {
+                Helper.Result(this, "请填写正确的价格");
+                return;
+            }
+            CategoryHelper.InsertCategory(title, int.Parse(ddl_midparentcategory.SelectedItem.Value), int.Parse(order), 2, "", "", code.Text, spec.Text, piece.Text,price);
 
             Helper.Result(this, "操作成功");
             GridView1.DataBind();

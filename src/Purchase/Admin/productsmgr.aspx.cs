@@ -96,7 +96,7 @@ namespace Purchase.Admin
                     rbl_catpro.SelectedIndex = -1;
                     rbl_catpro.Items.FindByValue(types).Selected = true;
                 }
-                catch { }
+                catch { rbl_catpro.SelectedIndex = 0; }
 
 
                 // The category list must be rebound for the restored type before catid can be

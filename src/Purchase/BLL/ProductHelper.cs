@@ -343,9 +343,11 @@ auditstatus,process,
 appdept,types
 from purchase_sessiondetails left   join purchase_session_lists on
 purchase_sessiondetails.sid=purchase_session_lists.id 
-
+where auditstatus=@auditstatus and process=@process
 ";
-            return DBHelper.Instance.ExeDataSet(strsql);
+            SqlParameter[] p = { new SqlParameter("@auditstatus", EnumHelper.GetNumberByEnum<AuditStatus>(auditstatus)),
+                                   new SqlParameter("@process", EnumHelper.GetNumberByEnum<ApplyingStatus>(applystatus)) };
+            return DBHelper.Instance.ExeDataSet(strsql, p);
 
 
         }

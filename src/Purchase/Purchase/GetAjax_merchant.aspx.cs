@@ -18,7 +18,7 @@ namespace Purchase.Purchase
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-                sb.Append("<div onclick=o(\"" + dr["company"].ToString() + "," + dr["username"].ToString() + "," + dr["tel"].ToString() + "," + dr["address"].ToString() + "\")>" + dr["company"].ToString() + "</div>");
+                sb.Append("<div onclick=\"o(" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["company"].ToString() + "," + dr["username"].ToString() + "," + dr["tel"].ToString() + "," + dr["address"].ToString(), true)) + ")\">" + HttpUtility.HtmlEncode(dr["company"].ToString()) + "</div>");
 
             }
 

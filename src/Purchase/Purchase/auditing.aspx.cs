@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Purchase.BLL;
+using System.Data.SqlClient;
 namespace Purchase.Purchase
 {
     public partial class auditing : System.Web.UI.Page
@@ -95,8 +96,12 @@ namespace Purchase.Purchase
             if (appname == "") appname = "同意";
             int totouid = UserHelper.GetUserId;
             string sql = "";
-            sql = " update purchase_log set isprocess=1 where   id=" + int.Parse(hf_logid.Value);
-            DBHelper.Instance.ExeNonquery(sql);
+            sql = " update purchase_log set isprocess=1 where   id=" + int.Parse(hf_logid.Value) + " and appid=@appid and toid=@toid";
+            if (DBHelper.Instance.ExeNonquery(sql, new SqlParameter[] { new SqlParameter("@appid", int.Parse(sid)), new SqlParameter("@toid", uid) }) == 0)
+            {
+                Helper.Result(this, "您无权处理此采购");
+                return;
+            }
             LogHelper.InsertLog(sid, UserHelper.GetUserName, UserHelper.GetUserName + "审批同意了申请,留言为：" + appname, "审批同意", uid.ToString(), hf_appuid.Value);
 
             // 发邮件通知
@@ -125,8 +130,12 @@ namespace Purchase.Purchase
             appname = this.txt_auidtnote.Text;
             if (appname == "") appname = "拒绝";
             string sql = "";
-            sql = " update purchase_log set isprocess=1 where   id=" + int.Parse(hf_logid.Value);
-            DBHelper.Instance.ExeNonquery(sql);
+            sql = " update purchase_log set isprocess=1 where   id=" + int.Parse(hf_logid.Value) + " and appid=@appid and toid=@toid";
+            if (DBHelper.Instance.ExeNonquery(sql, new SqlParameter[] { new SqlParameter("@appid", int.Parse(sid)), new SqlParameter("@toid", uid) }) == 0)
+            {
+                Helper.Result(this, "您无权处理此采购");
+                return;
+            }
             LogHelper.InsertLog(sid, UserHelper.GetUserName, UserHelper.GetUserName + "审批<font color=red>拒绝</font>了该申请,流程终止。拒绝原因：" + appname, "审批拒绝", uid.ToString(), hf_appuid.Value);
             DBHelper.Instance.ExeNonquery(" update purchase_session_lists set auditstatus=-1 where id=" + int.Parse(sid));
 

@@ -259,7 +259,7 @@ left join purchase_product on purchase_supply.id=purchase_product.sid where cati
                     realprice.Text = (_price * _number * _discount / 100d).ToString();
                     _id = gv_applist.DataKeys[row.RowIndex][0];
 
-                    sql += " update purchase_sessiondetails set supplyname='" + supplyname.SelectedItem.Value.Replace("'", "''") + "' , productname='" + productname.SelectedItem.Value.Replace("'", "''") + "' ,  price=" + price.Text + ", number=" + number.Text + ", totalprice=" + totalprice.Text + ", realprice=" + realprice.Text + ", discount="+_discount+" where id=" + _id + "";
+                    sql += " update purchase_sessiondetails set supplyname='" + supplyname.SelectedValue.Replace("'", "''") + "' , productname='" + productname.SelectedValue.Replace("'", "''") + "' ,  price=" + _price + ", number=" + _number + ", totalprice=" + totalprice.Text + ", realprice=" + realprice.Text + ", discount="+_discount+" where id=" + _id + "";
                 }
             }
             if (sql != "")

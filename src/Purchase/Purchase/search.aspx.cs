@@ -33,7 +33,7 @@ namespace Purchase.Purchase
             }
             else
             {
-                sql += " and purchase_session_lists.id=" + int.Parse(txt_id.Text);
+                sql += " and purchase_session_lists.id=" + (int.TryParse(txt_id.Text, out int id) ? id : 0);
             }
             if (string.IsNullOrEmpty(txt_useitname.Text))
             {

@@ -103,6 +103,7 @@ namespace Purchase.UserControl
                 if (UserHelper.IsInAnyRoles(PurchaseConst.AutidRole))
                 {
                     status = ApplyingStatus.AdminCancel;
+                    uid = 0;
                 }
                 ProductHelper.CancelSession(int.Parse(e.CommandArgument.ToString()), status);
                 Bind();
