@@ -7,7 +7,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Suppliers, products, merchants, store-out, reports, catalog administration and the user pickers (issue 6).</summary>
+/// <summary>Suppliers, products, merchants, store-out, reports, catalog administration and the user pickers.</summary>
 public class CatalogAndReportsTests
 {
     private static readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Purchase requests: file, route, approve, process, order (issue 5), through the running site.</summary>
+/// <summary>Purchase requests: file, route, approve, process, order, through the running site.</summary>
 public class PurchaseRequestTests
 {
     private readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 6);

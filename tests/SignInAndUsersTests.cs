@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Sign-in and user administration screens (issue 4), through the running site.</summary>
+/// <summary>Sign-in and user administration screens, through the running site.</summary>
 public class SignInAndUsersTests
 {
     private static string NewName(string prefix)
