@@ -49,9 +49,9 @@ namespace Book
                         txt_staffcode.Text = dr["staffcode"].ToString();
                         image_small.Text = dr["avtor"].ToString();
                         txt_intro.Text = dr["intro"].ToString();
-                        cb_issec.Checked = dr["issec"].ToString() == "1" ? true : false;
-                        cb_ismgr.Checked = dr["ismgr"].ToString() == "1" ? true : false;
-                        cb_isstaff.Checked = dr["isstaff"].ToString() == "1" ? true : false;
+                        cb_issec.Checked = dr["issec"].ToString() == "1";
+                        cb_ismgr.Checked = dr["ismgr"].ToString() == "1";
+                        cb_isstaff.Checked = dr["isstaff"].ToString() == "1";
                         try
                         {
                             ddl_sex.Items.FindByValue(dr["sex"].ToString()).Selected = true;

@@ -55,9 +55,9 @@ namespace Book.Admin
                          this.image_small.Text = row["avtor"].ToString();
                          this.txt_intro.Text = row["intro"].ToString();
 
-                         this.cb_issec.Checked = (row["issec"].ToString() == "1" ? true : false);
-                         this.cb_ismgr.Checked = (row["ismgr"].ToString() == "1" ? true : false);
-                         this.cb_isstaff.Checked = (row["isstaff"].ToString() == "1" ? true : false);
+                         this.cb_issec.Checked = row["issec"].ToString() == "1";
+                         this.cb_ismgr.Checked = row["ismgr"].ToString() == "1";
+                         this.cb_isstaff.Checked = row["isstaff"].ToString() == "1";
 
                          try
                          {

@@ -16,7 +16,7 @@ namespace Book.Admin
         {
             if (!Page.IsPostBack)
             {
-                this.cb_issendmail.Checked = (Helper.GetWebconfig("issendmail").ToString() == "1" ? true : false);
+                this.cb_issendmail.Checked = Helper.GetWebconfig("issendmail") == "1";
                 Read();
             }
         }

@@ -27,7 +27,7 @@ namespace Purchase.BLL
             DataTable dt_proxy = Helper.ReadConfigXml("~/app_data/proxy.xml");
             // Only the exact text "1" turns the proxy on. Any other value, such as "true" or " 1",
             // means a direct request.
-            bool isuseproxy = (Helper.ReadConfigValue(dt_proxy, "isuseproxy").ToString() == "1" ? true : false);
+            bool isuseproxy = Helper.ReadConfigValue(dt_proxy, "isuseproxy").ToString() == "1";
 
             string proxyip = Helper.ReadConfigValue(dt_proxy, "ip").ToString();
             // The port is parsed before isuseproxy is checked. An empty or non-numeric port value
@@ -47,7 +47,7 @@ namespace Purchase.BLL
                 // application, including ones made through the non-proxy branch.
                 System.Net.WebRequest.DefaultWebProxy = proxyObject;
 
-                System.Net.WebRequest wr = (System.Net.WebRequest)System.Net.WebRequest.Create(url);
+                System.Net.WebRequest wr = System.Net.WebRequest.Create(url);
                 // The timeout is set only on the proxied path. The direct path keeps the library
                 // default of 100 seconds.
                 wr.Timeout = 60 * 1000; //一分钟超时
@@ -59,7 +59,7 @@ namespace Purchase.BLL
             }
             else
             {
-                System.Net.WebRequest wr = (System.Net.WebRequest)System.Net.WebRequest.Create(url);
+                System.Net.WebRequest wr = System.Net.WebRequest.Create(url);
                 // The direct request sends the credentials of the process's current security
                 // context.
                 wr.Credentials = System.Net.CredentialCache.DefaultCredentials;
