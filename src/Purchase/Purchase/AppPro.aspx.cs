@@ -41,17 +41,17 @@ namespace Purchase.Purchase
         //绑定大类
         public void BindCategory()
         {
-            global::Purchase.BLL.CategoryHelper.BindCategory1(ddl_category1);
+            CategoryHelper.BindCategory1(ddl_category1);
         }
 
         public void BindCategory2()
         {
-            global::Purchase.BLL.CategoryHelper.BindSubCategory(ddl_category1, ddl_category2);
+            CategoryHelper.BindSubCategory(ddl_category1, ddl_category2);
         }
 
         public void BindCategory3()
         {
-            global::Purchase.BLL.CategoryHelper.BindSubCategory(ddl_category2, ddl_category3);
+            CategoryHelper.BindSubCategory(ddl_category2, ddl_category3);
         }
 
 
@@ -74,7 +74,7 @@ namespace Purchase.Purchase
             DataTable dt = ViewState["appdetail"] as DataTable;
             if (dt == null)
             {
-                dt = global::Purchase.BLL.PurchaseHelper.CreateDataTable();
+                dt = PurchaseHelper.CreateDataTable();
             }
 
             if (this.ddl_category1.SelectedItem == null)
@@ -134,7 +134,7 @@ namespace Purchase.Purchase
                 DataTable dt = ViewState["appdetail"] as DataTable;
                 if (dt == null)
                 {
-                    dt = global::Purchase.BLL.PurchaseHelper.CreateDataTable();
+                    dt = PurchaseHelper.CreateDataTable();
                 }
                 dt.Rows.Find(tid).Delete();
 
@@ -147,12 +147,12 @@ namespace Purchase.Purchase
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            sid = global::Purchase.BLL.ProductHelper.AddSessionList(txt_appusername.Text, txt_appdept.Text, txt_apptel.Text, txt_appemail.Text,
+            sid = ProductHelper.AddSessionList(txt_appusername.Text, txt_appdept.Text, txt_apptel.Text, txt_appemail.Text,
                 txt_useritname.Text, txt_useridemail.Text, txt_useritdept.Text, cb_useritinfo.Checked ? 1 : 0, txt_reason.Text, UserHelper.GetUserId, UserHelper.GetUserName, rbl_apptype.SelectedItem.Value);
             DataTable dt = ViewState["appdetail"] as DataTable;
-            global::Purchase.BLL.ProductHelper.AddSessionDetail(dt, sid);
+            ProductHelper.AddSessionDetail(dt, sid);
 
-            global::Purchase.BLL.PurchaseHelper.InsertLog(sid.ToString(), LogText.New, EnumStatus.新提交.ToString());
+            PurchaseHelper.InsertLog(sid.ToString(), LogText.New, EnumStatus.新提交.ToString());
 
             Helper.ResultAjax(this, "操作成功,请进行下一步操作", "purchase_nextstep.aspx?sid=" + sid);
         }
@@ -179,7 +179,7 @@ namespace Purchase.Purchase
         {
             if (ddl_category3.SelectedItem != null)
             {
-                DataSet ds = global::Purchase.BLL.CategoryHelper.GetProductById(int.Parse(ddl_category3.SelectedItem.Value));
+                DataSet ds = CategoryHelper.GetProductById(int.Parse(ddl_category3.SelectedItem.Value));
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     DataRow dr = ds.Tables[0].Rows[0];
