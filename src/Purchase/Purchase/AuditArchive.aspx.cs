@@ -1,5 +1,4 @@
 using System;
-using System.Web.Security;
 using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;

@@ -39,7 +39,7 @@ namespace Purchase.Purchase
         {
             if (e.CommandName.ToLower() == "del")
             {
-                object sid = int.Parse(e.CommandArgument.ToString()).ToString();
+                string sid = int.Parse(e.CommandArgument.ToString()).ToString();
                 string auditstatuscheck1 =DBHelper.Instance.ExeScalar(" select auditstatus from purchase_session_lists where id="+sid).ToString();
                 if (auditstatuscheck1=="1" || auditstatuscheck1=="-1")
                 {
