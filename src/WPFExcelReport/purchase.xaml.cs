@@ -159,14 +159,14 @@ namespace WPFExcelReport
                 " AND (INCOMEDATE <= :ENDINCOMEDATE OR :ENDINCOMEDATE IS NULL) ";
                 // The combo box text is used rather than the selected item, so a value typed by
                 // hand also filters, and a cleared box sends "", which matches everything.
-                orlReadCommand.Parameters.Add("ART", OracleType.NVarChar).Value = GSARTComboBox.Text.ToString() as string;
-                orlReadCommand.Parameters.Add("VAR", OracleType.NVarChar).Value = GSVARComboBox.Text.ToString() as string;
-                orlReadCommand.Parameters.Add("FARBE", OracleType.NVarChar).Value = GSCFARBEComboBox.Text.ToString() as string;
-                orlReadCommand.Parameters.Add("LIEFNR", OracleType.NVarChar).Value = LSLIEFNRComboBox.Text.ToString() as string;
-                orlReadCommand.Parameters.Add("FROMORDERDATE", OracleType.NVarChar).Value = fromorderdate as string;
-                orlReadCommand.Parameters.Add("ENDORDERDATE", OracleType.NVarChar).Value = endorderdate as string;
-                orlReadCommand.Parameters.Add("FROMINCOMEDATE", OracleType.NVarChar).Value = fromincomedate as string;
-                orlReadCommand.Parameters.Add("ENDINCOMEDATE", OracleType.NVarChar).Value = endincomedate as string;
+                orlReadCommand.Parameters.Add("ART", OracleType.NVarChar).Value = GSARTComboBox.Text.ToString();
+                orlReadCommand.Parameters.Add("VAR", OracleType.NVarChar).Value = GSVARComboBox.Text.ToString();
+                orlReadCommand.Parameters.Add("FARBE", OracleType.NVarChar).Value = GSCFARBEComboBox.Text.ToString();
+                orlReadCommand.Parameters.Add("LIEFNR", OracleType.NVarChar).Value = LSLIEFNRComboBox.Text.ToString();
+                orlReadCommand.Parameters.Add("FROMORDERDATE", OracleType.NVarChar).Value = fromorderdate;
+                orlReadCommand.Parameters.Add("ENDORDERDATE", OracleType.NVarChar).Value = endorderdate;
+                orlReadCommand.Parameters.Add("FROMINCOMEDATE", OracleType.NVarChar).Value = fromincomedate;
+                orlReadCommand.Parameters.Add("ENDINCOMEDATE", OracleType.NVarChar).Value = endincomedate;
 
                 dsSource = m_Data.Connect2Proxy(orlReadCommand);
                 if (dsSource.Tables.Count > 0)
@@ -219,10 +219,10 @@ namespace WPFExcelReport
                         }
                     }
                 }
-                PurchaseReport m_LaserReport = new PurchaseReport(dicParamater);
-                m_LaserReport.dsSource = dsSource;
-                m_LaserReport.exAgent = m_Data.exAgent;
-                m_LaserReport.PurchaseMaterial_TO_EXCEL("EXCEL");
+                PurchaseReport m_PurchaseReport = new PurchaseReport(dicParamater);
+                m_PurchaseReport.dsSource = dsSource;
+                m_PurchaseReport.exAgent = m_Data.exAgent;
+                m_PurchaseReport.PurchaseMaterial_TO_EXCEL("EXCEL");
                 PurchaseMaterial.Visibility = Visibility.Visible;
                 // A new PurchaseData is created after every export, with the connection and proxy
                 // attached again, so the next report starts from a new helper and its exAgent.
@@ -347,8 +347,8 @@ namespace WPFExcelReport
                 " AND (ORDERDATE <= :OPENORDERDATE2 OR :OPENORDERDATE2 IS NULL) " +
                 " GROUP BY LIEFNR,SUPPLIER ";
 
-                orlReadCommand.Parameters.Add("OPENORDERDATE1", OracleType.NVarChar).Value = openorderdate1 as string;
-                orlReadCommand.Parameters.Add("OPENORDERDATE2", OracleType.NVarChar).Value = openorderdate2 as string;
+                orlReadCommand.Parameters.Add("OPENORDERDATE1", OracleType.NVarChar).Value = openorderdate1;
+                orlReadCommand.Parameters.Add("OPENORDERDATE2", OracleType.NVarChar).Value = openorderdate2;
 
                 dsSource = m_Data.Connect2Proxy(orlReadCommand);
                 if (dsSource.Tables.Count > 0)
@@ -379,10 +379,10 @@ namespace WPFExcelReport
 
                     }
                 }
-                PurchaseReport m_LaserReport = new PurchaseReport(dicParamater);
-                m_LaserReport.dsSource = dsSource;
-                m_LaserReport.exAgent = m_Data.exAgent;
-                m_LaserReport.Supp_Pur_Summ_TO_EXCEL("EXCEL");
+                PurchaseReport m_PurchaseReport = new PurchaseReport(dicParamater);
+                m_PurchaseReport.dsSource = dsSource;
+                m_PurchaseReport.exAgent = m_Data.exAgent;
+                m_PurchaseReport.Supp_Pur_Summ_TO_EXCEL("EXCEL");
                 // Only the two open-order dates are reset here. Their change handlers then clear
                 // the cached bounds.
                 this.OpenOrderDate1.Text = "";
@@ -531,10 +531,10 @@ namespace WPFExcelReport
 
                     }
                 }
-                PurchaseReport m_LaserReport = new PurchaseReport(dicParamater);
-                m_LaserReport.exAgent = m_Data.exAgent;
-                m_LaserReport.dsSource = dsSource;
-                m_LaserReport.Pur_Mat_List_TO_EXCEL("EXCEL");
+                PurchaseReport m_PurchaseReport = new PurchaseReport(dicParamater);
+                m_PurchaseReport.exAgent = m_Data.exAgent;
+                m_PurchaseReport.dsSource = dsSource;
+                m_PurchaseReport.Pur_Mat_List_TO_EXCEL("EXCEL");
                 Pur_Mat_List.Visibility = Visibility.Visible;
                 m_Data = new PurchaseData(dicParamater);
 
@@ -600,10 +600,10 @@ namespace WPFExcelReport
 
                     }
                 }
-                PurchaseReport m_LaserReport = new PurchaseReport(dicParamater);
-                m_LaserReport.dsSource = dsSource;
-                m_LaserReport.exAgent = m_Data.exAgent;
-                m_LaserReport.Material_Inventory_TO_EXCEL("EXCEL");
+                PurchaseReport m_PurchaseReport = new PurchaseReport(dicParamater);
+                m_PurchaseReport.dsSource = dsSource;
+                m_PurchaseReport.exAgent = m_Data.exAgent;
+                m_PurchaseReport.Material_Inventory_TO_EXCEL("EXCEL");
                 Material_Inventory.Visibility = Visibility.Visible;
                 m_Data = new PurchaseData(dicParamater);
 
